@@ -1,0 +1,251 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using System.IO;
+
+public class buton : MonoBehaviour {
+
+public GameObject Input;
+public GameObject Output;
+public GameObject Name;
+
+public GameObject SlotOne;
+public GameObject SlotTwo;
+public GameObject SlotThree;
+public GameObject SlotFour;
+
+public GameObject SlotFive;
+public GameObject SlotSix;
+public GameObject SlotSeven;
+public GameObject SlotEight;
+public GameObject SlotNine;
+public GameObject SlotTen;
+public GameObject SlotEleven;
+
+public InputField INPUT;
+public InputField OUTPUT;
+
+public InputField SlotOneField;
+public InputField SlotTwoField;
+public InputField SlotThreeField;
+public InputField SlotFourField;
+
+public InputField SlotFiveField;
+public InputField SlotSixField;
+public InputField SlotSevenField;
+public InputField SlotEightField;
+public InputField SlotNineField;
+public InputField SlotTenField;
+public InputField SlotElevenField;
+
+public static string nameS="";
+public static string input="";
+public static string output="";
+
+public static string SlotOneKey="";
+public static string SlotTwoKey="";
+public static string SlotThreeKey="";
+public static string SlotFourKey="";
+
+public static string SlotFiveKey="";
+public static string SlotSixKey="";
+public static string SlotSevenKey="";
+public static string SlotEightKey="";
+public static string SlotNineKey="";
+public static string SlotTenKey="";
+public static string SlotElevenKey="";
+
+public static List<KeyCode> keys=new List<KeyCode>();
+
+
+/// <summary>
+/// Loads saved setup from info.txt under the data folder; otherwise fills the key slots with
+/// default letters.
+/// </summary>
+void Start(){
+  var path = Application.dataPath+"/info.txt";
+
+  if(File.Exists(path)){
+    // The file must hold at least thirteen lines in the order SaveAndContinue writes them: input
+    // folder, output folder, then slots one to eleven.
+    var info = File.ReadAllLines(path);
+    input=info[0];
+    output=info[1];
+    // Only the two folder fields and the slots are refilled; the name is not stored in the file,
+    // so it starts empty each time.
+    INPUT.text=input;
+    OUTPUT.text=output;
+
+    SlotOneKey=info[2];
+    SlotTwoKey=info[3];
+    SlotThreeKey=info[4];
+    SlotFourKey=info[5];
+    SlotFiveKey=info[6];
+    SlotSixKey=info[7];
+    SlotSevenKey=info[8];
+    SlotEightKey=info[9];
+    SlotNineKey=info[10];
+    SlotTenKey=info[11];
+    SlotElevenKey=info[12];
+
+    SlotOneField.text=SlotOneKey;
+    SlotTwoField.text=SlotTwoKey;
+    SlotThreeField.text=SlotThreeKey;
+    SlotFourField.text=SlotFourKey;
+
+    SlotFiveField.text=SlotFiveKey;
+    SlotSixField.text=SlotSixKey;
+    SlotSevenField.text=SlotSevenKey;
+    SlotEightField.text=SlotEightKey;
+    SlotNineField.text=SlotNineKey;
+    SlotTenField.text=SlotTenKey;
+    SlotElevenField.text=SlotElevenKey;
+
+  }else{
+    SlotOneKey="F";
+    SlotTwoKey="R";
+    SlotThreeKey="G";
+    SlotFourKey="T";
+    SlotFiveKey="H";
+    SlotSixKey="J";
+    SlotSevenKey="V";
+    SlotEightKey="B";
+    SlotNineKey="N";
+    SlotTenKey="M";
+    SlotElevenKey="D";
+    SlotOneField.text=SlotOneKey;
+    SlotTwoField.text=SlotTwoKey;
+    SlotThreeField.text=SlotThreeKey;
+    SlotFourField.text=SlotFourKey;
+
+    SlotFiveField.text=SlotFiveKey;
+    SlotSixField.text=SlotSixKey;
+    SlotSevenField.text=SlotSevenKey;
+    SlotEightField.text=SlotEightKey;
+    SlotNineField.text=SlotNineKey;
+    SlotTenField.text=SlotTenKey;
+    SlotElevenField.text=SlotElevenKey;
+  }
+}
+
+/// <summary>
+/// Validates the setup screen, stores the chosen keys, writes info.txt and moves to scene 2; if any
+/// check fails, nothing is saved and the scene stays.
+/// </summary>
+public void SaveAndContinue(){
+string path = Application.dataPath+"/info.txt";
+// Values are read from the Text objects rather than the InputFields, so what counts is the
+// displayed text.
+nameS=Name.GetComponent<Text>().text;
+input=Input.GetComponent<Text>().text;
+output=Output.GetComponent<Text>().text;
+// The folder checked is the input folder joined with the name, e.g. input "C:/data" and name
+// "run1" give "C:/data/run1".
+string path1=input+"/"+nameS;
+SlotOneKey=SlotOne.GetComponent<Text>().text;
+SlotTwoKey=SlotTwo.GetComponent<Text>().text;
+SlotThreeKey=SlotThree.GetComponent<Text>().text;
+SlotFourKey=SlotFour.GetComponent<Text>().text;
+SlotFiveKey=SlotFive.GetComponent<Text>().text;
+SlotSixKey=SlotSix.GetComponent<Text>().text;
+SlotSevenKey=SlotSeven.GetComponent<Text>().text;
+SlotEightKey=SlotEight.GetComponent<Text>().text;
+SlotNineKey=SlotNine.GetComponent<Text>().text;
+SlotTenKey=SlotTen.GetComponent<Text>().text;
+SlotElevenKey=SlotEleven.GetComponent<Text>().text;
+
+
+// Every condition must hold before anything is parsed or written, and check() runs last because it
+// compares the key strings just read.
+if(Directory.Exists(path1) && 
+output!="" && 
+input!="" &&
+nameS!="" &&
+SlotOneKey!="" &&
+SlotTwoKey!="" &&
+SlotThreeKey!="" &&
+SlotFourKey!="" &&
+SlotFiveKey!="" &&
+SlotSixKey!="" &&
+SlotSevenKey!="" &&
+SlotEightKey!="" &&
+SlotNineKey!="" &&
+SlotTenKey!="" &&
+SlotElevenKey!="" && check()){
+// Each key text must match a KeyCode member name, e.g. "F" or "Space"; the list order matches
+// slots one to eleven.
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotOneKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTwoKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotThreeKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotFourKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotFiveKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotSixKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotSevenKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotEightKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotNineKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTenKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotElevenKey ) );
+// Line order here must match the indices read in Start; the name is left out.
+File.WriteAllText(path, input+"\n"+output+"\n"+SlotOneKey+"\n"+SlotTwoKey+"\n"+SlotThreeKey+"\n"+SlotFourKey+"\n"+SlotFiveKey+"\n"+SlotSixKey+"\n"+SlotSevenKey+"\n"+SlotEightKey+"\n"+SlotNineKey+"\n"+SlotTenKey+"\n"+SlotElevenKey);
+SceneManager.LoadScene(2);
+}
+}
+
+ /// <summary>
+ /// Returns false when a slot's key text appears inside the concatenation of the other slots' keys;
+ /// true otherwise.
+ /// </summary>
+ public bool check(){
+
+// Each xN joins the slot keys other than slot N, so a single-letter key repeated in another slot
+// is found by Contains.
+string x1=SlotTwoKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x2=SlotOneKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x3=SlotOneKey+SlotTwoKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x4=SlotTwoKey+SlotOneKey+SlotThreeKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x5=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x6=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x7=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x8=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotFiveKey+SlotNineKey+SlotTenKey+SlotElevenKey;
+string x9=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotFiveKey+SlotTenKey+SlotElevenKey;
+string x10=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotFiveKey+SlotElevenKey;
+string x11=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotFiveKey;
+
+if (x1.Contains(SlotOneKey)){
+   return false;
+}
+if (x2.Contains(SlotTwoKey)){
+   return false;
+}
+if (x3.Contains(SlotThreeKey)){
+   return false;
+}
+if (x4.Contains(SlotFourKey)){
+   return false;
+}
+if (x5.Contains(SlotFiveKey)){
+   return false;
+}
+if (x6.Contains(SlotSixKey)){
+   return false;
+}
+if (x7.Contains(SlotSevenKey)){
+   return false;
+}
+if (x8.Contains(SlotEightKey)){
+   return false;
+}
+if (x9.Contains(SlotNineKey)){
+   return false;
+}
+if (x10.Contains(SlotTenKey)){
+   return false;
+}
+if (x11.Contains(SlotElevenKey)){
+   return false;
+}
+return true;
+}
+
+}

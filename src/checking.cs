@@ -1,0 +1,375 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using System; 
+using System.Linq;
+using System.IO;
+using UnityEngine.SceneManagement;
+
+public class checking : MonoBehaviour{
+	public RawImage image;
+    public string myDir;
+    public string lastFrameName;  
+    public static int firstFrame;
+    public static int lastFrame;
+    public string name;
+    public static int frame;
+    public static int currentFrameCount;
+    public Image selection_boxs;
+    public Sprite[] boxs;
+    public Sprite[] boxs_a;
+    public Text number_boxs;
+    public Text textClone;
+    public static bool vehTrue;
+    public RectTransform selectSquareImage;
+    public string outputt;
+    public int lin;
+    public bool rightA = false;
+    public bool leftA = false;
+    public Text TextBar;
+    /// <summary>
+    /// This list is indexed by LightAnnotation.colorID, 0 to 5. Vehicles always use entry 5. boxs
+    /// and boxs_a need at least six sprites in the same order.
+    /// </summary>
+    private List<Color> numbers = new List<Color>{
+        new Color32(155, 155, 155, 255),
+        new Color32(255, 0, 0, 255),
+        new Color32(0, 27, 255, 255),
+        new Color32(242, 255, 0, 255),
+        new Color32(0, 255, 54, 255),
+        new Color32(255, 255, 255, 255)
+    };
+    private Vector2 posit;
+    private Vector2 siz;
+    public int vehCount;
+    public int ligCount;
+    public List<LightAnnotation> lights;
+    public List<VehicleAnnotation> vehicles; 
+    public Scrollbar scrollB;
+
+
+	void Start(){
+        myDir = main3.inputt + "/" + main3.nameS;
+        name = main3.nameS;
+        outputt = main3.txtPath;
+        var images = Directory.GetFiles(myDir);
+		var dirInfo = new DirectoryInfo(myDir);
+        lastFrameName = Directory.GetFiles(myDir)[images.Length-1];
+        // The annotation file starts with 19 header lines, so the 20th line is the first data row,
+        // and its first field is taken as the first frame number. This assumes the data rows are
+        // sorted by frame.
+        var fn = File.ReadLines(outputt + ".txt").Skip(19).Take(1).First().Split(',').Select(t => t.Trim()).ToList();
+        // The last file's path is stripped down to its frame number. int.Parse below throws if
+        // anything but digits remains.
+        lastFrameName = lastFrameName.Replace(myDir, ""); 
+        lastFrameName = lastFrameName.Replace(name, "");
+        lastFrameName = lastFrameName.Replace("\\", "");
+        lastFrameName = lastFrameName.Replace("_frame", "");
+        lastFrameName = lastFrameName.Replace("_RGB_Master_A_L1.png", "");
+		firstFrame = int.Parse(fn[0]);
+		lastFrame = int.Parse(lastFrameName);
+		frame = firstFrame;
+        vehCount = 0;
+        ligCount = 0;
+
+        // The panel's starting position and size are stored so restartText can undo the growth
+        // made in getLV.
+        posit = new Vector2(TextBar.GetComponent<RectTransform>().position.x, TextBar.GetComponent<RectTransform>().position.y);
+        siz = new Vector2(TextBar.GetComponent<RectTransform>().sizeDelta.x, TextBar.GetComponent<RectTransform>().sizeDelta.y);
+        selectSquareImage.gameObject.SetActive(false);
+        currentFrameCount = 1;
+		StartCoroutine(changeFrame(frame));
+        lin = 1; 
+    }
+
+    void Update(){
+        if (Input.GetKeyDown(KeyCode.LeftArrow)){
+            BackF();
+        }
+        if (Input.GetKeyDown(KeyCode.RightArrow)){
+            NextF();
+        }
+        if (Input.GetKeyDown(KeyCode.Escape)){
+            exit();
+        }
+        // The marks stay hidden only while D is held and come back when it is released.
+        if (Input.GetKey(KeyCode.D))
+        {
+            selection_boxs.gameObject.SetActive(false);
+            number_boxs.gameObject.SetActive(false);
+        }
+        if (Input.GetKeyUp(KeyCode.D))
+        {
+            selection_boxs.gameObject.SetActive(true);
+            number_boxs.gameObject.SetActive(true);
+        }
+    }
+    IEnumerator changeFrame(int f){
+        WWW www = new WWW("file:///" + myDir + "/" + name + "_frame" + f + "_RGB_Master_A_L1.png");
+        yield return www;
+        // Marks and text are built only after the image request finishes, so they appear together
+        // with the new frame.
+        getLV(f);
+        image.GetComponent<RawImage>().texture = www.texture;
+    }
+    public void NextF(){
+        if(frame < lastFrame){
+            // The text panel and the old marks are cleared before the counts are zeroed.
+            // destroyObjects needs the previous frame's counts to find the clones.
+            restartText();
+            currentFrameCount++;
+            frame++; 
+            destroyObjects();
+            vehCount = 0;
+            ligCount = 0;
+            StartCoroutine(changeFrame(frame));
+        }
+    }  
+    public void BackF(){
+        // Frames below firstFrame or above lastFrame are never requested.
+        if(frame > firstFrame){
+            restartText(); 
+            currentFrameCount--;
+            frame--;
+            destroyObjects();
+            vehCount = 0;
+            ligCount = 0;
+            StartCoroutine(changeFrame(frame));
+        }
+    }
+    public void destroyObjects(){
+        // Each mark is found by name, from its count down to 1. A mark whose index is above the
+        // count stays on screen.
+        for (var i = ligCount; i > 0; i--){
+            GameObject.Destroy(GameObject.Find("L" + i));
+            GameObject.Destroy(GameObject.Find("LN" + i));
+        }
+        for (var i = vehCount; i > 0; i--){
+            GameObject.Destroy(GameObject.Find("V" + i));
+            GameObject.Destroy(GameObject.Find("VN" + i));
+        }
+       
+    }
+    /// <summary>
+    /// A vehicle number goes 5 units to the side of its box. It goes left when the centre x is at
+    /// or above 432, and right otherwise. A light number goes half the box height plus 10 above the
+    /// centre.
+    /// </summary>
+    public Vector2 moveNumber(Vector2 id, Vector2 idSize, bool vehTrue){
+        Vector2 newVec = new Vector2();
+        if (vehTrue){
+            if (id.x >= 432){
+                newVec.x = id.x - idSize.x / 2 - 5;
+            }
+            else{
+                newVec.x = id.x + idSize.x / 2 + 5;
+            }
+            newVec.y = id.y;
+        }
+        else{
+            newVec.x = id.x;
+            newVec.y = id.y + idSize.y / 2 + 10;
+        }
+        return newVec;
+    }
+    public void restartText()
+    { 
+        lin = 1;
+        TextBar.GetComponent<Text>().text = "";
+        TextBar.GetComponent<RectTransform>().sizeDelta = siz;
+        TextBar.GetComponent<RectTransform>().position = posit;
+    }
+    public void getLV(int frame)
+    {
+        // This counter skips the same 19 header lines as in Start. Only rows reached once it has
+        // fallen to zero or below are parsed. The whole file is read again on every frame change.
+        int l = 19;
+        foreach (var line in File.ReadLines(outputt + ".txt"))
+        {
+            if (l <= 0)
+            {
+                var wordInLine = line.Split(',').Select(t => t.Trim()).ToList();
+                if (wordInLine[0].Equals(frame.ToString()))
+                {
+                    // A 0 in field 4 marks a vehicle row. Any other value marks a light, and that
+                    // value is the index of the vehicle it belongs to.
+                    if (wordInLine[4] == "0")
+                    {
+                        Tuple<Vector2, Vector2> local = getSize(wordInLine);
+                        Vector2 size = local.Item1; 
+                        Vector2 posi = local.Item2; 
+                        VehicleAnnotation vehicle = new VehicleAnnotation(int.Parse(wordInLine[2]), int.Parse(wordInLine[0]), posi, size); 
+                        lin = lin + 1;
+                        // From the seventh listed annotation onward, the panel is 65 units taller
+                        // and moved up by half its new height. It grows only once, however many
+                        // lines follow.
+                        if (lin >= 8){
+                            TextBar.GetComponent<RectTransform>().sizeDelta = new Vector2(siz.x, siz.y + 65);
+                            TextBar.GetComponent<RectTransform>().position = new Vector2(posit.x, posit.y + (siz.y + 65)/2);
+                        }
+                        var text = TextBar.GetComponent<Text>(); 
+                        text.text = text.text + " " + vehicle.frame + ", Vehicle, " + vehicle.index + "\n";
+                        selectSquareImage.GetComponent<Image>().sprite = boxs[5];
+                        selectSquareImage.sizeDelta = size;
+                        RectTransform svetelko = Instantiate(selectSquareImage);
+                        svetelko.GetComponent<Image>().sprite = boxs[5];
+                        svetelko.SetParent(selection_boxs.transform);
+                        svetelko.transform.position = vehicle.pos;
+                        svetelko.gameObject.SetActive(true);
+                        svetelko.name = "V" + vehicle.index;
+                        Text number = Instantiate(textClone); 
+                        number.GetComponent<Text>().color = numbers[5];
+                        number.transform.SetParent(number_boxs.transform); 
+                        number.rectTransform.position = moveNumber(vehicle.pos, selectSquareImage.sizeDelta, true);
+                        number.text = vehicle.index.ToString(); 
+                        number.gameObject.SetActive(true);
+                        number.name = "VN" + vehicle.index;
+                        // Clones are named by their annotation index, so vehCount and ligCount
+                        // must hold the highest index drawn. destroyObjects searches names from 1
+                        // up to that count.
+                        if (vehCount < vehicle.index){
+                            vehCount = vehicle.index;
+                        }
+                    }
+                    else
+                    {
+                        Tuple<Vector2, Vector2> local = getSize(wordInLine);
+                        // This local siz hides the field of the same name, so the panel resizing
+                        // below has to use this.siz.
+                        Vector2 siz = local.Item1;
+                        Vector2 posi = local.Item2;
+                        LightAnnotation light = new LightAnnotation(int.Parse(wordInLine[2]), int.Parse(wordInLine[0]), wordInLine[3], wordInLine[6], wordInLine[7], wordInLine[5], wordInLine[18], posi, int.Parse(wordInLine[4]), siz);
+                        lin = lin + 1;
+                        if (lin >= 8)
+                        {
+                            TextBar.GetComponent<RectTransform>().sizeDelta = new Vector2(this.siz.x, this.siz.y + 65);
+                            TextBar.GetComponent<RectTransform>().position = new Vector2(posit.x, posit.y + (this.siz.y + 65) / 2);
+                        }
+                        var text = TextBar.GetComponent<Text>();
+                        text.text = text.text + " " + light.frame + ", Light, " + light.vehicleIndex + ", " + light.vehicleType + ", " + light.index + ", " + light.type + ", " + light.active + ", " + light.color + ", " + light.line + "\n";
+                        // On lights use boxs and off lights use boxs_a. Both are indexed by the
+                        // same colorID.
+                        if (light.active.Equals("activeON")){
+                            selectSquareImage.GetComponent<Image>().sprite = boxs[light.colorID];
+                            selectSquareImage.sizeDelta = siz;
+                            RectTransform svetelko = Instantiate(selectSquareImage);
+                            svetelko.GetComponent<Image>().sprite = boxs[light.colorID];
+                            svetelko.SetParent(selection_boxs.transform);
+                            svetelko.transform.position = light.pos;
+                            svetelko.gameObject.SetActive(true);
+                            svetelko.name = "L" + light.index;
+                        }
+                        else{
+                            selectSquareImage.GetComponent<Image>().sprite = boxs_a[light.colorID];
+                            selectSquareImage.sizeDelta = siz;
+                            RectTransform svetelko = Instantiate(selectSquareImage);
+                            svetelko.GetComponent<Image>().sprite = boxs_a[light.colorID];
+                            svetelko.SetParent(selection_boxs.transform);
+                            svetelko.transform.position = light.pos;
+                            svetelko.gameObject.SetActive(true);
+                            svetelko.name = "L" + light.index;
+                        }
+                        Text number = Instantiate(textClone);
+                        number.GetComponent<Text>().color = numbers[light.colorID]; 
+                        number.transform.SetParent(number_boxs.transform);
+                        number.rectTransform.position = moveNumber(light.pos, selectSquareImage.sizeDelta, false);
+                        number.text = light.index.ToString(); 
+                        number.gameObject.SetActive(true);
+                        number.name = "LN" + light.index;
+                        if (ligCount < light.index){
+                            ligCount = light.index;
+                        }
+                    }
+                }
+            }
+            l--;
+        } 
+    }
+
+    public Tuple<Vector2,Vector2> getSize(List<string> l){
+        // Fields 9, 11, 10 and 14 give x1, x2, y1 and y2 of the box. Integer division rounds the
+        // centre down. For example, x1=100, x2=140, y1=200, y2=260 gives size 40x60, centre
+        // (120,230), and screen position (167,811) after the offsets below.
+        var x1 = int.Parse(l[9]);
+        var x2 = int.Parse(l[11]);
+        var y1 = int.Parse(l[10]);
+        var y2 = int.Parse(l[14]);
+        var sirka = x2 - x1;
+        var vyska = y2 - y1;
+        var xStred = x1 + sirka / 2;
+        var yStred = y1 + vyska / 2;
+        // This flips y, because the annotation y grows downward while the UI position y grows
+        // upward.
+        yStred = 1041 - yStred;
+        xStred = 47 + xStred;
+        return Tuple.Create(new Vector2(sirka, vyska), new Vector2(xStred, yStred));
+
+    }
+    public void exit(){
+		// This leaves by loading scene 3 from the build list.
+		SceneManager.LoadScene(3);
+	}
+}
+public class LightAnnotation { 
+    public int index;
+    public int frame;
+    public string type;
+    public string active;
+    public string color;
+    public string vehicleType;
+    public string line;
+    public Vector2 pos;
+    public counter counter;
+    public vehicle vehicle;
+    public int vehicleIndex;
+    public Vector2 sizeXY;
+    public int colorID;
+
+    public LightAnnotation(int i, int f, string t, string a, string c, string v, string l, Vector2 p, int vi, Vector2 size ){
+        index = i;
+        frame = f;
+        type = t;
+        active = a;
+        vehicleType = v;
+        line = l; 
+        pos = p;
+        vehicleIndex = vi;
+        sizeXY = size;
+        color = c;
+        // A colour matching none of these names keeps colorID 0, the grey sprite and grey number
+        // colour.
+        if(c.Equals("other")){
+            colorID = 0;
+        }
+        if(c.Equals("red")){
+            colorID = 1;
+        }
+        if(c.Equals("blue")){
+            colorID = 2;
+        }
+        if(c.Equals("amber")){
+            colorID = 3;
+        }
+        if(c.Equals("green")){
+            colorID = 4;
+        }
+        if(c.Equals("white")){
+            colorID = 5;
+        }
+    }
+}
+public class VehicleAnnotation{
+    public int index; 
+    public int frame; 
+    public Vector2 pos; 
+    public Vector2 sizeXY; 
+
+    public VehicleAnnotation(int i, int f,  Vector2 p, Vector2 size){
+        index = i;
+        frame = f; 
+        pos = p; 
+        sizeXY = size;
+        
+    }
+}

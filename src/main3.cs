@@ -1,0 +1,83 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using System.IO;
+
+public class main3 : MonoBehaviour {
+
+    public static string nameS = "";
+    public static string name1 = "";
+    public GameObject Inputt, Outputt, Name, Name1;
+
+    public static string inputt = "", outputt= "", txtPath = "";
+    public InputField INPUTT, OUTPUTT;
+
+
+    public void apply()
+    {
+
+        SceneManager.LoadScene(4);
+    }
+    public void exit()
+    {
+        SceneManager.LoadScene(0);
+    }
+     
+    
+
+
+    // Use this for initialization
+    void Start()
+    {
+        // The file stores the last input folder on line one and the output folder on line two; a
+        // file with fewer than two lines makes the indexing throw.
+        string pa = Application.dataPath + "/infoCheck.txt";
+        if (System.IO.File.Exists(pa))
+        {
+            string[] linesR = System.IO.File.ReadAllLines(pa);
+            inputt = linesR[0];
+            outputt = linesR[1];
+            INPUTT.text = inputt;
+            OUTPUTT.text = outputt;
+        }
+    }
+
+
+
+
+    public void next()
+    {
+        string path = Application.dataPath + "/infoCheck.txt";
+        nameS = Name.GetComponent<Text>().text;
+        inputt = Inputt.GetComponent<Text>().text;
+        name1 = Name1.GetComponent<Text>().text;
+        outputt = Outputt.GetComponent<Text>().text;
+        txtPath = outputt + "/" + name1;
+        // Only moves on when the frame folder exists and all four fields are filled; the folder
+        // paths are saved for the next run.
+        if (Directory.Exists(inputt + "/" + nameS) && outputt != "" && inputt != "" && nameS != "" && name1 != "")
+        {
+
+            System.IO.File.WriteAllText(path, inputt + "\n" + outputt + "\n");
+            SceneManager.LoadScene(4);
+        }
+    }
+
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        // GetKey is true on every frame the key is held, so next or exit can run several times
+        // before the scene changes.
+        if (Input.GetKey(KeyCode.Return))
+        {
+            next();
+        }
+        if (Input.GetKey(KeyCode.Escape))
+        {
+            exit();
+        }
+
+    }
+}
