@@ -591,11 +591,11 @@ public class brain : MonoBehaviour
                     // other states use the alternative set.
                     if (activeD.value == 0)
                     {
-                        selection_boxs.GetComponent<Image>().sprite = boxs[boxcolor];
+                        image.GetComponent<Image>().sprite = boxs[boxcolor];
                     }
                     else
                     {
-                        selection_boxs.GetComponent<Image>().sprite = boxs_a[boxcolor];
+                        image.GetComponent<Image>().sprite = boxs_a[boxcolor];
                     }
                     // The drawn rubber band is cloned and renamed "L<n>". The delete, resize and
                     // carry-over code later finds this object through GameObject.Find with that
@@ -624,7 +624,7 @@ public class brain : MonoBehaviour
                 }
                 // VEHICLE
                 else if (!lightTrue && !selection_boxs.transform.Find("V" + vehicleIndex)) {
-                    selection_boxs.GetComponent<Image>().sprite = boxs[5];
+                    image.GetComponent<Image>().sprite = boxs[5];
                     RectTransform tempBoxs = Instantiate(selectSquareImage);
                     tempBoxs.SetParent(selection_boxs.transform);
                     tempBoxs.position = centar;

@@ -175,6 +175,7 @@ SlotTenKey!="" &&
 SlotElevenKey!="" && check()){
 // Each key text must match a KeyCode member name, e.g. "F" or "Space"; the list order matches
 // slots one to eleven.
+keys.Clear();
 keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotOneKey ) );
 keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTwoKey ) );
 keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotThreeKey ) );

@@ -60,15 +60,21 @@ public class checking : MonoBehaviour{
         // and its first field is taken as the first frame number. This assumes the data rows are
         // sorted by frame.
         var fn = File.ReadLines(outputt + ".txt").Skip(19).Take(1).First().Split(',').Select(t => t.Trim()).ToList();
-        // The last file's path is stripped down to its frame number. int.Parse below throws if
-        // anything but digits remains.
+        // Each file's path is stripped down to its frame number, and the highest is the last
+        // frame. int.Parse below throws if anything but digits remains.
         lastFrameName = lastFrameName.Replace(myDir, ""); 
         lastFrameName = lastFrameName.Replace(name, "");
-        lastFrameName = lastFrameName.Replace("\\", "");
+        lastFrameName = lastFrameName.Replace(Path.DirectorySeparatorChar.ToString(), "");
         lastFrameName = lastFrameName.Replace("_frame", "");
         lastFrameName = lastFrameName.Replace("_RGB_Master_A_L1.png", "");
 		firstFrame = int.Parse(fn[0]);
 		lastFrame = int.Parse(lastFrameName);
+        foreach (var file in images){
+            lastFrameName = file.Replace(myDir, "").Replace(name, "").Replace(Path.DirectorySeparatorChar.ToString(), "").Replace("_frame", "").Replace("_RGB_Master_A_L1.png", "");
+            if (int.Parse(lastFrameName) > lastFrame){
+                lastFrame = int.Parse(lastFrameName);
+            }
+        }
 		frame = firstFrame;
         vehCount = 0;
         ligCount = 0;

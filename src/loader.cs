@@ -18,19 +18,19 @@ public class loader : MonoBehaviour
         string[] files = Directory.GetFiles(this.myDir);
         loader.count = new DirectoryInfo(this.myDir).GetFiles().Length;
         this.firstFrameName = Directory.GetFiles(this.myDir)[0];
-        // The last listed file is taken as the last frame without sorting, so with unpadded
-        // numbers it may not be the highest.
+        // The listing has no set order, so the first and last listed files only seed the range
+        // that the scan below widens to the lowest and highest frame.
         this.lastFrameName = Directory.GetFiles(this.myDir)[files.Length - 1];
 
         this.firstFrameName = this.firstFrameName.Replace(this.myDir, "");
         this.firstFrameName = this.firstFrameName.Replace(this.name, "");
-        this.firstFrameName = this.firstFrameName.Replace("\\", "");
+        this.firstFrameName = this.firstFrameName.Replace(Path.DirectorySeparatorChar.ToString(), "");
         this.firstFrameName = this.firstFrameName.Replace("_frame", "");
         this.firstFrameName = this.firstFrameName.Replace("_RGB_Master_A_L1.png", "");
 
         this.lastFrameName = this.lastFrameName.Replace(this.myDir, "");
         this.lastFrameName = this.lastFrameName.Replace(this.name, "");
-        this.lastFrameName = this.lastFrameName.Replace("\\", "");
+        this.lastFrameName = this.lastFrameName.Replace(Path.DirectorySeparatorChar.ToString(), "");
         this.lastFrameName = this.lastFrameName.Replace("_frame", "");
         this.lastFrameName = this.lastFrameName.Replace("_RGB_Master_A_L1.png", "");
 
@@ -39,21 +39,25 @@ public class loader : MonoBehaviour
         loader.frame = loader.firstFrame;
     
 
-        // The first listed file may not be the lowest frame, so every file is scanned for the
-        // minimum.
+        // The first listed file may not be the lowest frame, nor the last the highest, so every
+        // file is scanned for the minimum and the maximum.
         for (int i = 0; loader.count > i; i++)
         {
 
             this.firstFrameName = Directory.GetFiles(this.myDir)[i];
             this.firstFrameName = this.firstFrameName.Replace(this.myDir, "");
             this.firstFrameName = this.firstFrameName.Replace(this.name, "");
-            this.firstFrameName = this.firstFrameName.Replace("\\", "");
+            this.firstFrameName = this.firstFrameName.Replace(Path.DirectorySeparatorChar.ToString(), "");
             this.firstFrameName = this.firstFrameName.Replace("_frame", "");
             this.firstFrameName = this.firstFrameName.Replace("_RGB_Master_A_L1.png", "");
             if (int.Parse(this.firstFrameName) < loader.firstFrame)
             {
                 loader.firstFrame = int.Parse(this.firstFrameName);
                 loader.frame = loader.firstFrame;
+            }
+            if (int.Parse(this.firstFrameName) > loader.lastFrame)
+            {
+                loader.lastFrame = int.Parse(this.firstFrameName);
             }
         }
 
