@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -54,8 +55,7 @@ public class Player
                     Use<Button>(word[1], button => button.onClick.Invoke());
                     break;
                 case "type":
-                    string text = line.Trim().Length > 6 + word[1].Length ? line.Trim().Substring(6 + word[1].Length) : "";
-                    Use<InputField>(word[1], field => field.text = text);
+                    Use<InputField>(word[1], field => field.text = string.Join(" ", word.Skip(2)));
                     break;
                 case "pick":
                     Use<Dropdown>(word[1], dropdown => dropdown.value = int.Parse(word[2]));

@@ -96,7 +96,7 @@ namespace UnityEngine
                 {
                     e = e.InnerException;
                 }
-                MethodBase where = new StackTrace(e).GetFrame(0)?.GetMethod();
+                MethodBase where = new StackTrace(e).GetFrames().Select(f => f.GetMethod()).FirstOrDefault(m => m?.DeclaringType?.Assembly != typeof(object).Assembly);
                 console.WriteLine(e.GetType().Name + ": " + e.Message);
                 console.WriteLine(where == null ? "" : where.DeclaringType?.Name + "." + where.Name + " ()");
             }
