@@ -58,7 +58,8 @@ public class Player
                     Use<InputField>(word[1], field => field.text = string.Join(" ", word.Skip(2)));
                     break;
                 case "pick":
-                    Use<Dropdown>(word[1], dropdown => dropdown.value = int.Parse(word[2]));
+                    int option = int.Parse(word[2]);
+                    Use<Dropdown>(word[1], dropdown => dropdown.value = option);
                     break;
                 case "key":
                     KeyCode key = Key(word[1]);
