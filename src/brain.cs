@@ -152,6 +152,12 @@ public class brain : MonoBehaviour
         outputFolder = buton.output;
 
         DropdownLists();
+        // The tag indices are static, so they start from what the new dropdowns show.
+        lineDIndex = lineD.value;
+        vehicleTypeDIndex = vehicleTypeD.value;
+        lightTypeDIndex = lightTypeD.value;
+        activeDIndex = activeD.value;
+        colorDIndex = colorD.value;
         frame = loader.frame;
         emty = new Vector2(2000f, 2000f);
         // Placeholder light and vehicle used for unused or deleted slots. Equality checks against
@@ -500,6 +506,7 @@ public class brain : MonoBehaviour
                         {
                             currentCounter.shiftPos[i] = mousePos;
                             moveBoxs();
+                            break;
                         }
                     }
                 }
@@ -510,6 +517,7 @@ public class brain : MonoBehaviour
                         {
                             currentCounter.shiftPos.Add(mousePos);
                             moveBoxs();
+                            break;
                         }
                         else
                         {
@@ -1393,6 +1401,13 @@ public class brain : MonoBehaviour
             tempBoxs.position = currentCounter.lights[lightIndex - 1].pos;
             tempBoxs.gameObject.SetActive(true);
             tempBoxs.name = "L" + currentCounter.lights[lightIndex - 1].index.ToString();
+            textClone.GetComponent<Text>().color = numbers[currentCounter.lights[lightIndex - 1].colorID];
+            Text tempText = Instantiate(textClone);
+            tempText.transform.SetParent(number_boxs.transform);
+            tempText.rectTransform.position = moveNumber(currentCounter.lights[lightIndex - 1].pos, size, false);
+            tempText.text = currentCounter.lights[lightIndex - 1].index.ToString();
+            tempText.gameObject.SetActive(true);
+            tempText.name = "LN" + currentCounter.lights[lightIndex - 1].index.ToString();
         }
     }
     public void On_VehicleTypeChange()

@@ -51,10 +51,13 @@ public class JobTests
     {
         var s = new Session();
         s.Setup();
-        s.Do("key Escape", "click Mark", "type Name run1", "type SlotEleven K", "click Apply", "hold K");
+        s.Do("key J", "key H", "key Escape", "click Mark", "type Name run1", "type SlotEleven K", "click Apply", "hold K");
         Assert.Null(s.Shown("Boxes"));
         s.Do("release K");
         Assert.NotNull(s.Shown("Boxes"));
+        s.MarkVehicleAndLight();
+        s.Do("key Escape");
+        Assert.Contains(",activeON,other,", s.Export(1)[20]);
     }
 
     [Fact]
@@ -94,13 +97,14 @@ public class JobTests
         var s = new Session();
         s.Setup();
         s.MarkVehicleAndLight();
-        s.Do("key T", "key J", "pick Line 2", "key V", "key B", "key G", "key J");
+        s.Do("key T", "key H", "key J", "pick Line 2", "key V", "key B", "key G", "key J");
         Assert.Contains("value 2", s.Shown("Color"));
         s.Do("click Light");
         Assert.Contains("text \"1\"", s.Shown("LightNumber"));
         Assert.Contains("value 1", s.Shown("Color"));
+        Assert.NotNull(s.Shown("LN1"));
         s.Do("key Escape");
-        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,singleLamps,1,policeVan,activeON,red,yam,103,571,123,571,123,591,103,591,other,-1", s.Export(0)[20]);
+        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,singleLamps,1,policeVan,activeOFF,red,yam,104,572,122,572,122,590,104,590,other,-1", s.Export(0)[20]);
     }
 
     [Fact]
@@ -170,10 +174,15 @@ public class JobTests
         var s = new Session();
         s.Setup();
         s.MarkVehicleAndLight();
-        s.Do("rightclick 200 400", "key RightArrow", "rightclick 230 380");
+        s.Do("rightclick 200 400", "key F", "rightclick 700 400", "drag 600 300 800 500", "rightclick 1200 400", "drag 1100 300 1300 500");
+        s.Do("key RightArrow", "key F", "rightclick 750 400");
+        Assert.StartsWith("V2 at 750,400", s.Shown("V2"));
+        Assert.Null(s.Shown("V3"));
+        s.Do("key R", "key R", "rightclick 230 380");
         Assert.StartsWith("V1 at 230,380 size 200x200", s.Shown("V1"));
         Assert.StartsWith("L1 at 190,440 size 20x20", s.Shown("L1"));
         Assert.StartsWith("LN1 at 190,460", s.Shown("LN1"));
+        Assert.StartsWith("V2 at 750,400", s.Shown("V2"));
     }
 
     [Fact]
