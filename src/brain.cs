@@ -775,19 +775,19 @@ public class brain : MonoBehaviour
         //chang to delete (set empty)
         if (Input.GetKeyDown(buton.keys[9]))
         {
-            // The clear only runs when a box with the current light or vehicle number exists, so
+            // The clear only runs when a box with the number of the current kind exists, so
             // lightIndex - 1 or vehicleIndex - 1 is inside the list. The entry is replaced with a
             // placeholder rather than removed, which keeps later numbers in place.
             if (selection_boxs.transform.Find("L" + lightIndex) || selection_boxs.transform.Find("V" + vehicleIndex))
             {
-                if(lightTrue == true) {
+                if(lightTrue == true && selection_boxs.transform.Find("L" + lightIndex)) {
                     currentCounter.lights[lightIndex - 1] = emptyL;
                     currentCounter.posLights[lightIndex - 1] = emptyposL;
                     Destroy(GameObject.Find("L" + lightIndex.ToString()));
                     Destroy(GameObject.Find("LN" + lightIndex.ToString()));
                     lightIndexD_Back();
                 }
-                else if(lightTrue == false) {
+                else if(lightTrue == false && selection_boxs.transform.Find("V" + vehicleIndex)) {
                     currentCounter.vehicles[vehicleIndex - 1] = emptyV;
                     currentCounter.posVehicles[vehicleIndex - 1] = emptyposV;             
                     Destroy(GameObject.Find("V" + vehicleIndex.ToString()));
@@ -1200,7 +1200,7 @@ public class brain : MonoBehaviour
                                 {
 
                                     RectTransform lBox = Instantiate(selectSquareImage);
-                                    if (activeD.value == 0)
+                                    if (counters[(loader.currentFrameCount - 2)].lights[(a - 1)].active.Equals("activeON"))
                                     {
                                         lBox.GetComponent<Image>().sprite = boxs[counters[(loader.currentFrameCount - 2)].lights[(a - 1)].colorID];
                                     }
@@ -1354,7 +1354,7 @@ public class brain : MonoBehaviour
     public void On_ColorChange()
     {
         colorDIndex = colorD.value;
-        if (currentCounter.lights.Count >= lightIndex && lightTrue)
+        if (currentCounter.lights.Count >= lightIndex && lightTrue && !currentCounter.lights[lightIndex - 1].Equals(emptyL))
         {
             currentCounter.lights[lightIndex - 1].color = color[colorDIndex];
         }
@@ -1363,7 +1363,7 @@ public class brain : MonoBehaviour
     public void On_LineChange()
     {
         lineDIndex = lineD.value;
-        if (currentCounter.lights.Count >= lightIndex && lightTrue)
+        if (currentCounter.lights.Count >= lightIndex && lightTrue && !currentCounter.lights[lightIndex - 1].Equals(emptyL))
         {
             currentCounter.lights[lightIndex - 1].line = line[lineDIndex];
         }
@@ -1376,7 +1376,7 @@ public class brain : MonoBehaviour
     public void On_ActiveChange()
     {
         activeDIndex = activeD.value;
-        if (currentCounter.lights.Count >= lightIndex && lightTrue)
+        if (currentCounter.lights.Count >= lightIndex && lightTrue && !currentCounter.lights[lightIndex - 1].Equals(emptyL))
         {
             currentCounter.lights[lightIndex - 1].active = active[activeDIndex];
             Vector2 size;
@@ -1413,7 +1413,7 @@ public class brain : MonoBehaviour
     public void On_VehicleTypeChange()
     {
         vehicleTypeDIndex = vehicleTypeD.value;
-        if (currentCounter.lights.Count >= lightIndex && lightTrue)
+        if (currentCounter.lights.Count >= lightIndex && lightTrue && !currentCounter.lights[lightIndex - 1].Equals(emptyL))
         {
             currentCounter.lights[lightIndex - 1].vehicleType = vehicleType[vehicleTypeDIndex];
         }
@@ -1422,7 +1422,7 @@ public class brain : MonoBehaviour
     public void On_LightTypeChange()
     {
         lightTypeDIndex = lightTypeD.value;
-        if (currentCounter.lights.Count >= lightIndex && lightTrue)
+        if (currentCounter.lights.Count >= lightIndex && lightTrue && !currentCounter.lights[lightIndex - 1].Equals(emptyL))
         {
             currentCounter.lights[lightIndex - 1].type = lightType[lightTypeDIndex];
         }

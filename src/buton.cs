@@ -173,20 +173,20 @@ SlotEightKey!="" &&
 SlotNineKey!="" &&
 SlotTenKey!="" &&
 SlotElevenKey!="" && check()){
-// Each key text must match a KeyCode member name, e.g. "F" or "Space"; the list order matches
-// slots one to eleven.
+// Each key text must match a KeyCode member name in any letter case, e.g. "F", "f" or "Space";
+// the list order matches slots one to eleven.
 keys.Clear();
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotOneKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTwoKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotThreeKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotFourKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotFiveKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotSixKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotSevenKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotEightKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotNineKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTenKey ) );
-keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotElevenKey ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotOneKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTwoKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotThreeKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotFourKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotFiveKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotSixKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotSevenKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotEightKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotNineKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotTenKey, true ) );
+keys.Add((KeyCode)System.Enum.Parse( typeof(KeyCode), SlotElevenKey, true ) );
 // Line order here must match the indices read in Start; the name is left out.
 File.WriteAllText(path, input+"\n"+output+"\n"+SlotOneKey+"\n"+SlotTwoKey+"\n"+SlotThreeKey+"\n"+SlotFourKey+"\n"+SlotFiveKey+"\n"+SlotSixKey+"\n"+SlotSevenKey+"\n"+SlotEightKey+"\n"+SlotNineKey+"\n"+SlotTenKey+"\n"+SlotElevenKey);
 SceneManager.LoadScene(2);
@@ -194,56 +194,56 @@ SceneManager.LoadScene(2);
 }
 
  /// <summary>
- /// Returns false when a slot's key text appears inside the concatenation of the other slots' keys;
- /// true otherwise.
+ /// Returns false when a slot's key text, in any letter case, is also the whole key text of
+ /// another slot; true otherwise.
  /// </summary>
  public bool check(){
 
-// Each xN joins the slot keys other than slot N, so a single-letter key repeated in another slot
-// is found by Contains.
-string x1=SlotTwoKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x2=SlotOneKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x3=SlotOneKey+SlotTwoKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x4=SlotTwoKey+SlotOneKey+SlotThreeKey+SlotFiveKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x5=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x6=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x7=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotFiveKey+SlotSixKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x8=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotFiveKey+SlotNineKey+SlotTenKey+SlotElevenKey;
-string x9=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotFiveKey+SlotTenKey+SlotElevenKey;
-string x10=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotFiveKey+SlotElevenKey;
-string x11=SlotOneKey+SlotTwoKey+SlotThreeKey+SlotFourKey+SlotSixKey+SlotSevenKey+SlotEightKey+SlotNineKey+SlotTenKey+SlotFiveKey;
+// Each xN joins the slot keys other than slot N between commas, so a key repeated in another slot
+// is found with the commas round it, and a key inside a longer key name (F in F1) is not.
+string x1=","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x2=","+SlotOneKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x3=","+SlotOneKey+","+SlotTwoKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x4=","+SlotTwoKey+","+SlotOneKey+","+SlotThreeKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x5=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x6=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x7=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x8=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotFiveKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x9=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotFiveKey+","+SlotTenKey+","+SlotElevenKey+",";
+string x10=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotFiveKey+","+SlotElevenKey+",";
+string x11=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotFiveKey+",";
 
-if (x1.Contains(SlotOneKey)){
+if (x1.IndexOf(","+SlotOneKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x2.Contains(SlotTwoKey)){
+if (x2.IndexOf(","+SlotTwoKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x3.Contains(SlotThreeKey)){
+if (x3.IndexOf(","+SlotThreeKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x4.Contains(SlotFourKey)){
+if (x4.IndexOf(","+SlotFourKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x5.Contains(SlotFiveKey)){
+if (x5.IndexOf(","+SlotFiveKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x6.Contains(SlotSixKey)){
+if (x6.IndexOf(","+SlotSixKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x7.Contains(SlotSevenKey)){
+if (x7.IndexOf(","+SlotSevenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x8.Contains(SlotEightKey)){
+if (x8.IndexOf(","+SlotEightKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x9.Contains(SlotNineKey)){
+if (x9.IndexOf(","+SlotNineKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x10.Contains(SlotTenKey)){
+if (x10.IndexOf(","+SlotTenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x11.Contains(SlotElevenKey)){
+if (x11.IndexOf(","+SlotElevenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
 return true;

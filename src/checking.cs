@@ -56,10 +56,10 @@ public class checking : MonoBehaviour{
         var images = Directory.GetFiles(myDir);
 		var dirInfo = new DirectoryInfo(myDir);
         lastFrameName = Directory.GetFiles(myDir)[images.Length-1];
-        // The annotation file starts with 19 header lines, so the 20th line is the first data row,
+        // The annotation file starts with 17 header lines, so the 18th line is the first data row,
         // and its first field is taken as the first frame number. This assumes the data rows are
         // sorted by frame.
-        var fn = File.ReadLines(outputt + ".txt").Skip(19).Take(1).First().Split(',').Select(t => t.Trim()).ToList();
+        var fn = File.ReadLines(outputt + ".txt").Skip(17).Take(1).First().Split(',').Select(t => t.Trim()).ToList();
         // Each file's path is stripped down to its frame number, and the highest is the last
         // frame. int.Parse below throws if anything but digits remains.
         lastFrameName = lastFrameName.Replace(myDir, ""); 
@@ -115,9 +115,11 @@ public class checking : MonoBehaviour{
         WWW www = new WWW("file:///" + myDir + "/" + name + "_frame" + f + "_RGB_Master_A_L1.png");
         yield return www;
         // Marks and text are built only after the image request finishes, so they appear together
-        // with the new frame.
+        // with the new frame. The texture shown before is destroyed and the request disposed.
         getLV(f);
+        Destroy(image.GetComponent<RawImage>().texture);
         image.GetComponent<RawImage>().texture = www.texture;
+        www.Dispose();
     }
     public void NextF(){
         if(frame < lastFrame){
@@ -145,15 +147,15 @@ public class checking : MonoBehaviour{
         }
     }
     public void destroyObjects(){
-        // Each mark is found by name, from its count down to 1. A mark whose index is above the
-        // count stays on screen.
+        // Each mark is found by name under its parent, shown or hidden, from its count down to 1.
+        // A mark whose index is above the count stays on screen.
         for (var i = ligCount; i > 0; i--){
-            GameObject.Destroy(GameObject.Find("L" + i));
-            GameObject.Destroy(GameObject.Find("LN" + i));
+            GameObject.Destroy(selection_boxs.transform.Find("L" + i)?.gameObject);
+            GameObject.Destroy(number_boxs.transform.Find("LN" + i)?.gameObject);
         }
         for (var i = vehCount; i > 0; i--){
-            GameObject.Destroy(GameObject.Find("V" + i));
-            GameObject.Destroy(GameObject.Find("VN" + i));
+            GameObject.Destroy(selection_boxs.transform.Find("V" + i)?.gameObject);
+            GameObject.Destroy(number_boxs.transform.Find("VN" + i)?.gameObject);
         }
        
     }
@@ -188,9 +190,9 @@ public class checking : MonoBehaviour{
     }
     public void getLV(int frame)
     {
-        // This counter skips the same 19 header lines as in Start. Only rows reached once it has
+        // This counter skips the same 17 header lines as in Start. Only rows reached once it has
         // fallen to zero or below are parsed. The whole file is read again on every frame change.
-        int l = 19;
+        int l = 17;
         foreach (var line in File.ReadLines(outputt + ".txt"))
         {
             if (l <= 0)

@@ -124,7 +124,7 @@ public class loader : MonoBehaviour
 
 	/// <summary>
 	/// Loads the frame image from disk and shows it once the load ends; a missing file leaves an
-	/// empty texture.
+	/// empty texture. The texture shown before is destroyed and the load disposed.
 	/// </summary>
 	private IEnumerator changeFrame(int f)
 	{
@@ -139,7 +139,9 @@ public class loader : MonoBehaviour
 			"_RGB_Master_A_L1.png"
 		}));
 		yield return www;
+        UnityEngine.Object.Destroy(image.GetComponent<RawImage>().texture);
         image.GetComponent<RawImage>().texture = www.texture;
+        www.Dispose();
 		yield break;
 	}
 
@@ -201,9 +203,8 @@ public class loader : MonoBehaviour
             {
                 this.brain.selectSquareImage.sizeDelta = new Vector2(global::brain.currentCounter.lights[i - 1].sizeXY.x, global::brain.currentCounter.lights[i - 1].sizeXY.y);
                 var obj = UnityEngine.Object.Instantiate<RectTransform>(this.brain.selectSquareImage);
-                // The sprite set follows the current active dropdown, not the light's own saved
-                // active value.
-                if (this.brain.activeD.value == 0)
+                // The sprite set follows the light's own saved active value.
+                if (global::brain.currentCounter.lights[i - 1].active.Equals("activeON"))
                 { 
                     obj.GetComponent<Image>().sprite = this.boxs[global::brain.currentCounter.lights[i - 1].colorID];
                 } else
@@ -279,23 +280,23 @@ public class loader : MonoBehaviour
         }
     }
     /// <summary>
-    /// Finds objects by name, so only the first object with each name is removed; i is a zero-based
-    /// counter index.
+    /// Finds objects by name under their parents, shown or hidden, so only the first object with
+    /// each name is removed; i is a zero-based counter index.
     /// </summary>
     public void destroyObjects(int i)
     {
         int lc = this.brain.counters[i].lights.Count;
         while (lc > 0)
         {
-            UnityEngine.Object.Destroy(GameObject.Find("L"+(lc)));
-            UnityEngine.Object.Destroy(GameObject.Find("LN" + (lc)));
+            UnityEngine.Object.Destroy(this.selection_boxs.transform.Find("L"+(lc))?.gameObject);
+            UnityEngine.Object.Destroy(this.number_boxs.transform.Find("LN" + (lc))?.gameObject);
             lc--;
         }
         int vc = this.brain.counters[i].vehicles.Count;
         while (vc > 0)
         {
-            UnityEngine.Object.Destroy(GameObject.Find("V" + (vc)));
-            UnityEngine.Object.Destroy(GameObject.Find("VN" + (vc)));
+            UnityEngine.Object.Destroy(this.selection_boxs.transform.Find("V" + (vc))?.gameObject);
+            UnityEngine.Object.Destroy(this.number_boxs.transform.Find("VN" + (vc))?.gameObject);
             vc--;
         }
     }

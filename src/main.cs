@@ -8,9 +8,9 @@ public class main : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey is true on every frame the key is held, so the button's click handlers can run
-        // many times while Return stays down.
-        if(Input.GetKey(KeyCode.Return)){
+        // GetKeyDown is true only on the frame the key goes down, so Apply is clicked once for each
+        // press of Return.
+        if(Input.GetKeyDown(KeyCode.Return)){
             Apply.GetComponent<Button>().onClick.Invoke();
         }
         if(Input.GetKey(KeyCode.Escape)){

@@ -68,13 +68,13 @@ public class main3 : MonoBehaviour {
     void Update()
     {
 
-        // GetKey is true on every frame the key is held, so next or exit can run several times
-        // before the scene changes.
-        if (Input.GetKey(KeyCode.Return))
+        // GetKeyDown is true only on the frame the key goes down, so next or exit runs once for
+        // each press, and an Escape still held from the checker does not go on to the menu.
+        if (Input.GetKeyDown(KeyCode.Return))
         {
             next();
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             exit();
         }

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Escape is polled every frame, so holding it in a scene with this component quits the
-/// application.
+/// A press of Escape in a scene with this component quits the application; an Escape still held
+/// from the scene before does not.
 /// </summary>
 public class marking : MonoBehaviour {
 
@@ -19,7 +19,7 @@ public void QuitGame(){
 }
 
 void Update(){
-    if(Input.GetKey(KeyCode.Escape)){
+    if(Input.GetKeyDown(KeyCode.Escape)){
         QuitGame();
     }
 }

@@ -90,15 +90,15 @@ public class write : MonoBehaviour
                     }
                     if (flag)
                     {
-                        // The frame range comes from vehicles[0] of each written frame. firstFrame
-                        // is the first such frame in list order, and 0 means not yet set.
-                        if (this.brain.counters[i].vehicles[0].frame > write.lastFrame)
+                        // The frame range comes from the vehicles written. firstFrame is the first
+                        // such frame in list order, and 0 means not yet set.
+                        if (this.brain.counters[i].vehicles[j].frame > write.lastFrame)
                         {
-                            write.lastFrame = this.brain.counters[i].vehicles[0].frame;
+                            write.lastFrame = this.brain.counters[i].vehicles[j].frame;
                         }
                         if (this.firstFrame == 0)
                         {
-                            this.firstFrame = this.brain.counters[i].vehicles[0].frame;
+                            this.firstFrame = this.brain.counters[i].vehicles[j].frame;
                         }
 
                         text = text + this.brain.counters[i].vehicles[j].toString() + "\n";
@@ -137,7 +137,7 @@ public class write : MonoBehaviour
             this.name,
             ".dat\ncategory,startRow,nRows,type\nstreamMarkingSignature,9,7,sms\nvehicleInformationMetaData,7,2,vimd\nEmergencyLights,17,",
             num,
-            ",EmergencyLights\nhorizontalDrivenCurvatureMaxLeft,horizontalDrivenCurvatureMaxRight,horizontalDrivenCurvatureRadius,verticalDrivenCurvatureMin,sCurvature,verticalDrivenCurvatureMax,wipers,windshieldWasher,minVelocity,maxVelocity,meanVelocity,minYawRate,\nmaxYawRate,meanYawRate,minAcceleration,maxAcceleration,meanAcceleration,vehicle,drivenDistance,highBeamOn,longitudinalAccelerationAverage,longitudinalAccelerationMin,longitudinalAccelerationMax,lateralAccelerationAverage,lateralAccelerationMin,\nlateralAccelerationMax,egoVehicleBeamType,egoVehicleWindshieldType,meanPitchRate,meanRollRate,vin,vehicleHeadlightID,vehicleHeadlinghtsType,vehicleWindshieldType,windshieldExtras,vehiclePlatform\n,,,,,,,false,0,26.1,6.7624584717608,,,,,,,XX-XXX000,0.0563490868770764,false,,,,,,,84PxlLED,green,,,XXXXXXXXXXXXXXXXX,,,,,\nsignedClass,signedField,signatureLevel,user,time,markingInstruction,markingInstructionSet,markingToolVersion,streamName,startFrame,endFrame\nEmergencyLights,refId,marked,marker.user,2019-05-24T04:26:56.975Z,VD_SMPC5_1.7,none,1.58.1,RggbLogarithmicMasterWindowA,",
+            ",EmergencyLights\nhorizontalDrivenCurvatureMaxLeft,horizontalDrivenCurvatureMaxRight,horizontalDrivenCurvatureRadius,verticalDrivenCurvatureMin,sCurvature,verticalDrivenCurvatureMax,wipers,windshieldWasher,minVelocity,maxVelocity,meanVelocity,minYawRate,maxYawRate,meanYawRate,minAcceleration,maxAcceleration,meanAcceleration,vehicle,drivenDistance,highBeamOn,longitudinalAccelerationAverage,longitudinalAccelerationMin,longitudinalAccelerationMax,lateralAccelerationAverage,lateralAccelerationMin,lateralAccelerationMax,egoVehicleBeamType,egoVehicleWindshieldType,meanPitchRate,meanRollRate,vin,vehicleHeadlightID,vehicleHeadlinghtsType,vehicleWindshieldType,windshieldExtras,vehiclePlatform\n,,,,,,,false,0,26.1,6.7624584717608,,,,,,,XX-XXX000,0.0563490868770764,false,,,,,,,84PxlLED,green,,,XXXXXXXXXXXXXXXXX,,,,,\nsignedClass,signedField,signatureLevel,user,time,markingInstruction,markingInstructionSet,markingToolVersion,streamName,startFrame,endFrame\nEmergencyLights,refId,marked,marker.user,2019-05-24T04:26:56.975Z,VD_SMPC5_1.7,none,1.58.1,RggbLogarithmicMasterWindowA,",
             num2,
             ",",
             num3,

@@ -25,10 +25,12 @@ public class JobTests
         var s = new Session();
         s.Do("click Mark");
         Assert.Contains("text \"D\"", s.Shown("SlotEleven"));
-        s.Do("type Input " + s.In, "type Output " + s.Out, "type Name run1", "type SlotEleven K");
+        s.Do("type Input " + s.In, "type Output " + s.Out, "type Name run1", "type SlotEleven K", "type SlotSix j", "type SlotNine RightShift");
         Assert.Equal(2, s.Scene("key Return"));
-        Assert.Equal(new[] { s.In, s.Out, "F", "R", "G", "T", "H", "J", "V", "B", "N", "M", "K" }, File.ReadAllLines(Path.Combine(s.Root, "info.txt")));
+        Assert.Equal(new[] { s.In, s.Out, "F", "R", "G", "T", "H", "j", "V", "B", "RightShift", "M", "K" }, File.ReadAllLines(Path.Combine(s.Root, "info.txt")));
         Assert.Contains("text \"K\"", s.Shown("CountTitle"));
+        s.Do("key J");
+        Assert.Contains("value 1", s.Shown("Color"));
         s.Do("key Escape", "click Mark");
         Assert.Contains("text \"" + s.In + "\"", s.Shown("Input"));
         Assert.Contains("text \"K\"", s.Shown("SlotEleven"));
@@ -42,6 +44,7 @@ public class JobTests
         Assert.Equal(-1, s.Scene("type Name run2", "click Apply"));
         Assert.Equal(-1, s.Scene("type Name run1", "type SlotFive", "click Apply"));
         Assert.Equal(-1, s.Scene("type SlotFive F", "key Return"));
+        Assert.Equal(-1, s.Scene("type SlotFive f", "key Return"));
         Assert.False(File.Exists(Path.Combine(s.Root, "info.txt")));
         Assert.Equal(0, s.Scene("click Exit"));
     }
@@ -57,7 +60,7 @@ public class JobTests
         Assert.NotNull(s.Shown("Boxes"));
         s.MarkVehicleAndLight();
         s.Do("key Escape");
-        Assert.Contains(",activeON,other,", s.Export(1)[20]);
+        Assert.Contains(",activeON,other,", s.Export(1)[18]);
     }
 
     [Fact]
@@ -88,7 +91,7 @@ public class JobTests
         Assert.Equal("LN1 at 160,480 size 40x20 text \"1\"", s.Shown("LN1"));
         Assert.Contains("text \"2\"", s.Shown("LightNumber"));
         s.Do("key Escape");
-        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,other,1,policeCar,activeOFF,other,yam,103,571,123,571,123,591,103,591,other,unknown", s.Export(0)[20]);
+        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,other,1,policeCar,activeOFF,other,yam,103,571,123,571,123,591,103,591,other,unknown", s.Export(0)[18]);
     }
 
     [Fact]
@@ -104,7 +107,7 @@ public class JobTests
         Assert.Contains("value 1", s.Shown("Color"));
         Assert.NotNull(s.Shown("LN1"));
         s.Do("key Escape");
-        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,singleLamps,1,policeVan,activeOFF,red,yam,104,572,122,572,122,590,104,590,other,-1", s.Export(0)[20]);
+        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,singleLamps,1,policeVan,activeOFF,red,yam,104,572,122,572,122,590,104,590,other,-1", s.Export(0)[18]);
     }
 
     [Fact]
@@ -113,14 +116,17 @@ public class JobTests
         var s = new Session();
         s.Setup();
         s.MarkVehicleAndLight();
-        s.Do("drag 250 450 270 470", "key T", "key T", "key M");
+        s.Do("drag 250 450 270 470");
+        Assert.DoesNotContain("Exception", s.Do("key M"));
+        s.Do("key T", "key T", "key M");
         Assert.Null(s.Shown("L1"));
         Assert.Null(s.Shown("LN1"));
         Assert.NotNull(s.Shown("L2"));
+        Assert.DoesNotContain("Exception", s.Do("key G", "key H"));
         s.Do("key Escape");
         string[] export = s.Export(0);
-        Assert.Equal(21, export.Length);
-        Assert.StartsWith("1,RggbLogarithmicMasterWindowA,2,", export[20]);
+        Assert.Equal(19, export.Length);
+        Assert.StartsWith("1,RggbLogarithmicMasterWindowA,2,", export[18]);
     }
 
     [Fact]
@@ -166,6 +172,8 @@ public class JobTests
         Assert.StartsWith("V1 at 200,400 size 200x200", s.Shown("V1"));
         s.Do("key RightArrow");
         Assert.StartsWith("V1 at 450,350 size 100x100", s.Shown("V1"));
+        s.Do("hold D", "key LeftArrow", "release D");
+        Assert.StartsWith("V1 at 200,400 size 200x200", s.Shown("V1"));
     }
 
     [Fact]
@@ -191,15 +199,19 @@ public class JobTests
         var s = new Session();
         s.Setup();
         s.MarkVehicleAndLight();
-        Assert.Equal(0, s.Scene("key Escape"));
+        Assert.Equal(0, s.Scene("hold Escape", "show", "release Escape"));
+        Assert.False(PlayerLoop.quit);
         string[] export = s.Export(0);
-        Assert.Equal(21, export.Length);
+        Assert.Equal(19, export.Length);
         Assert.Equal("4,run1.dat", export[1]);
         Assert.Equal("EmergencyLights,17,2,EmergencyLights", export[5]);
-        Assert.EndsWith("RggbLogarithmicMasterWindowA,1,1", export[17]);
-        Assert.StartsWith("frameNumber,streamName,refId", export[18]);
-        Assert.Equal(VehicleLine, export[19]);
-        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,other,1,policeCar,activeON,other,yam,103,571,123,571,123,591,103,591,other,unknown", export[20]);
+        Assert.StartsWith("horizontalDrivenCurvatureMaxLeft,", export[6]);
+        Assert.EndsWith(",vehiclePlatform", export[6]);
+        Assert.StartsWith("signedClass,", export[8]);
+        Assert.EndsWith("RggbLogarithmicMasterWindowA,1,1", export[15]);
+        Assert.StartsWith("frameNumber,streamName,refId", export[16]);
+        Assert.Equal(VehicleLine, export[17]);
+        Assert.Equal("1,RggbLogarithmicMasterWindowA,1,other,1,policeCar,activeON,other,yam,103,571,123,571,123,591,103,591,other,unknown", export[18]);
         s.Do("click Mark", "type Name run1", "click Apply", "key Escape");
         Assert.Equal(export[0], s.Export(1)[0]);
         Assert.Equal(export, s.Export(0));
@@ -241,6 +253,8 @@ public class JobTests
         Assert.Null(s.Shown("V1"));
         s.Do("release D");
         Assert.NotNull(s.Shown("V1"));
-        Assert.Equal(3, s.Scene("key Escape"));
+        s.Do("hold D", "key RightArrow", "release D");
+        Assert.Null(s.Shown("V1"));
+        Assert.Equal(3, s.Scene("hold Escape", "show", "release Escape"));
     }
 }

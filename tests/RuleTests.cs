@@ -74,13 +74,13 @@ public class RuleTests
         s.Setup();
         s.MarkVehicleAndLight();
         s.Do("key RightArrow", "drag 400 300 500 400", "key R", "click Light", "drag 440 340 460 360", "key T", "key M", "key RightArrow");
-        s.Do("drag 100 300 300 500", "key R", "click Light", "drag 150 450 170 470", "key Escape");
+        s.Do("drag 100 300 300 500", "drag 600 300 800 500", "key R", "click Light", "drag 650 450 670 470", "key R", "key M", "key Escape");
         string[] export = s.Export(0);
         Assert.Equal("EmergencyLights,17,4,EmergencyLights", export[5]);
-        Assert.All(export.Skip(11).Take(7), line => Assert.EndsWith("RggbLogarithmicMasterWindowA,1,3", line));
-        Assert.Equal(new[] { "1,", "3,", "1,", "3," }, export.Skip(19).Select(line => line.Substring(0, 2)));
-        Assert.Contains(",parentObject,", export[20]);
-        Assert.DoesNotContain(",parentObject,", export[21]);
+        Assert.All(export.Skip(9).Take(7), line => Assert.EndsWith("RggbLogarithmicMasterWindowA,1,3", line));
+        Assert.Equal(new[] { "1,", "3,", "1,", "3," }, export.Skip(17).Select(line => line.Substring(0, 2)));
+        Assert.Contains(",parentObject,", export[18]);
+        Assert.DoesNotContain(",parentObject,", export[19]);
     }
 
     [Fact]

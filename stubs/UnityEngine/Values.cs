@@ -105,7 +105,7 @@ namespace UnityEngine
     /// Reads the local file of a file:/// address (the prefix cut off); its texture carries the
     /// file's name, and is empty when the file is missing.
     /// </summary>
-    public class WWW
+    public class WWW : System.IDisposable
     {
         private readonly string path;
 
@@ -117,6 +117,11 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return new Texture2D { name = File.Exists(path) ? Path.GetFileName(path) : "" }; }
+        }
+
+        /// <summary>Nothing is held open: the file is read when the texture is asked for.</summary>
+        public void Dispose()
+        {
         }
     }
 }
