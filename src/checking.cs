@@ -334,35 +334,35 @@ public class LightAnnotation {
     public Vector2 sizeXY;
     public int colorID;
 
-    public LightAnnotation(int i, int f, string t, string a, string c, string v, string l, Vector2 p, int vi, Vector2 size ){
-        index = i;
-        frame = f;
-        type = t;
-        active = a;
-        vehicleType = v;
-        line = l; 
-        pos = p;
-        vehicleIndex = vi;
-        sizeXY = size;
-        color = c;
+    public LightAnnotation(int index, int frame, string type, string active, string color, string vehicleType, string line, Vector2 pos, int vehicleIndex, Vector2 sizeXY ){
+        this.index = index;
+        this.frame = frame;
+        this.type = type;
+        this.active = active;
+        this.vehicleType = vehicleType;
+        this.line = line; 
+        this.pos = pos;
+        this.vehicleIndex = vehicleIndex;
+        this.sizeXY = sizeXY;
+        this.color = color;
         // A colour matching none of these names keeps colorID 0, the grey sprite and grey number
         // colour.
-        if(c.Equals("other")){
+        if(color.Equals("other")){
             colorID = 0;
         }
-        if(c.Equals("red")){
+        if(color.Equals("red")){
             colorID = 1;
         }
-        if(c.Equals("blue")){
+        if(color.Equals("blue")){
             colorID = 2;
         }
-        if(c.Equals("amber")){
+        if(color.Equals("amber")){
             colorID = 3;
         }
-        if(c.Equals("green")){
+        if(color.Equals("green")){
             colorID = 4;
         }
-        if(c.Equals("white")){
+        if(color.Equals("white")){
             colorID = 5;
         }
     }
@@ -373,11 +373,11 @@ public class VehicleAnnotation{
     public Vector2 pos; 
     public Vector2 sizeXY; 
 
-    public VehicleAnnotation(int i, int f,  Vector2 p, Vector2 size){
-        index = i;
-        frame = f; 
-        pos = p; 
-        sizeXY = size;
+    public VehicleAnnotation(int index, int frame,  Vector2 pos, Vector2 sizeXY){
+        this.index = index;
+        this.frame = frame; 
+        this.pos = pos; 
+        this.sizeXY = sizeXY;
         
     }
 }

@@ -24,9 +24,9 @@ public class counter
     public int lightIndex;
     public string myDir;
 
-    public counter(int f)
+    public counter(int frame)
 	{
-		this.frame = f;
+		this.frame = frame;
 	}
 
 

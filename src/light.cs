@@ -2,19 +2,19 @@ using UnityEngine;
 
 public class light
 {
-	public light(int i, int f, string t, string a, string c, string v, string l, Vector2 p, int vi, Vector2 size, int ci)
+	public light(int index, int frame, string type, string active, string color, string vehicleType, string line, Vector2 pos, int vehicleIndex, Vector2 sizeXY, int colorID)
 	{
-		this.index = i;
-		this.frame = f;
-		this.type = t;
-		this.active = a;
-		this.color = c;
-		this.vehicleType = v;
-		this.line = l;
-		this.pos = p;
-		this.vehicleIndex = vi;
-		this.sizeXY = size;
-		this.colorID = ci;
+		this.index = index;
+		this.frame = frame;
+		this.type = type;
+		this.active = active;
+		this.color = color;
+		this.vehicleType = vehicleType;
+		this.line = line;
+		this.pos = pos;
+		this.vehicleIndex = vehicleIndex;
+		this.sizeXY = sizeXY;
+		this.colorID = colorID;
     }
 
 	/// <summary>
@@ -23,20 +23,18 @@ public class light
 	/// </summary>
 	public int ToCorrectX(int x)
 	{
-		int result;
 		if (x <= 47)
 		{
-			result = 0;
+			return 0;
 		}
 		else if (x >= 1871)
 		{
-			result = 1824;
+			return 1824;
 		}
 		else
 		{
-			result = x - 47;
+			return x - 47;
 		}
-		return result;
 	}
 
 	/// <summary>
@@ -45,20 +43,18 @@ public class light
 	/// </summary>
 	public int ToCorrectY(int y)
 	{
-		int result;
 		if (y <= 177)
 		{
-			result = 864;
+			return 864;
 		}
 		else if (y >= 1041)
 		{
-			result = 0;
+			return 0;
 		}
 		else
 		{
-			result = 864 - (y - 177);
+			return 864 - (y - 177);
 		}
-		return result;
 	}
 
 	/// <summary>
@@ -67,60 +63,24 @@ public class light
 	/// </summary>
 	public string posGenerator()
 	{
-		int num = (int)this.pos.x - (int)this.sizeXY.x / 2;
-		int num2 = (int)this.pos.x + (int)this.sizeXY.x / 2;
-		int num3 = (int)this.pos.y + (int)this.sizeXY.y / 2;
-		int num4 = (int)this.pos.y - (int)this.sizeXY.y / 2;
-		int num5 = this.ToCorrectX(num);
-		int num6 = this.ToCorrectX(num2);
-		int num7 = this.ToCorrectY(num3);
-		int num8 = this.ToCorrectY(num4);
-		return string.Concat(new object[]
-		{
-			num5,
-			",",
-			num7,
-			",",
-			num6,
-			",",
-			num7,
-			",",
-			num6,
-			",",
-			num8,
-			",",
-			num5,
-			",",
-			num8
-		});
+		int screenLeft = (int)this.pos.x - (int)this.sizeXY.x / 2;
+		int screenRight = (int)this.pos.x + (int)this.sizeXY.x / 2;
+		int screenTop = (int)this.pos.y + (int)this.sizeXY.y / 2;
+		int screenBottom = (int)this.pos.y - (int)this.sizeXY.y / 2;
+		int left = this.ToCorrectX(screenLeft);
+		int right = this.ToCorrectX(screenRight);
+		int top = this.ToCorrectY(screenTop);
+		int bottom = this.ToCorrectY(screenBottom);
+		return left + "," + top + "," + right + "," + top + "," + right + "," + bottom + "," + left + "," + bottom;
 	}
 
 	/// <summary>
 	/// One export line per light; the field order must match the column header written by
-	/// write.Uvod.
+	/// write.Header.
 	/// </summary>
 	public string toString()
 	{
-		return string.Concat(new object[]
-		{
-			this.frame,
-			",RggbLogarithmicMasterWindowA,",
-			this.index,
-			",",
-			this.type,
-			",",
-			this.vehicleIndex,
-			",",
-			this.vehicleType,
-			",",
-			this.active,
-			",",
-			this.color,
-			",yam,",
-			this.posGenerator(),
-			",other,",
-			this.line
-		});
+		return this.frame + ",RggbLogarithmicMasterWindowA," + this.index + "," + this.type + "," + this.vehicleIndex + "," + this.vehicleType + "," + this.active + "," + this.color + ",yam," + this.posGenerator() + ",other," + this.line;
 	}
 
     public int index;

@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class vehicle
 {
-	public vehicle(int i, int f, Vector2 p, Vector2 size)
+	public vehicle(int index, int frame, Vector2 pos, Vector2 sizeXY)
 	{
-		this.index = i;
-		this.frame = f;
-		this.pos = p;
-		this.sizeXY = size;
+		this.index = index;
+		this.frame = frame;
+		this.pos = pos;
+		this.sizeXY = sizeXY;
 	}
 
 	/// <summary>
@@ -16,20 +16,18 @@ public class vehicle
 	/// </summary>
 	public int ToCorrectX(int x)
 	{
-		int result;
 		if (x <= 47)
 		{
-			result = 0;
+			return 0;
 		}
 		else if (x >= 1871)
 		{
-			result = 1824;
+			return 1824;
 		}
 		else
 		{
-			result = x - 47;
+			return x - 47;
 		}
-		return result;
 	}
 
 	/// <summary>
@@ -37,20 +35,18 @@ public class vehicle
 	/// </summary>
 	public int ToCorrectY(int y)
 	{
-		int result;
 		if (y <= 177)
 		{
-			result = 864;
+			return 864;
 		}
 		else if (y >= 1041)
 		{
-			result = 0;
+			return 0;
 		}
 		else
 		{
-			result = 864 - (y - 177);
+			return 864 - (y - 177);
 		}
-		return result;
 	}
 
 	/// <summary>
@@ -59,32 +55,15 @@ public class vehicle
 	/// </summary>
 	public string posGenerator()
 	{
-		int num = (int)this.pos.x - (int)this.sizeXY.x / 2;
-		int num2 = (int)this.pos.x + (int)this.sizeXY.x / 2;
-		int num3 = (int)this.pos.y + (int)this.sizeXY.y / 2;
-		int num4 = (int)this.pos.y - (int)this.sizeXY.y / 2;
-		int num5 = this.ToCorrectX(num);
-		int num6 = this.ToCorrectX(num2);
-		int num7 = this.ToCorrectY(num3);
-		int num8 = this.ToCorrectY(num4);
-		return string.Concat(new object[]
-		{
-			num5,
-			",",
-			num7,
-			",",
-			num6,
-			",",
-			num7,
-			",",
-			num6,
-			",",
-			num8,
-			",",
-			num5,
-			",",
-			num8
-		});
+		int screenLeft = (int)this.pos.x - (int)this.sizeXY.x / 2;
+		int screenRight = (int)this.pos.x + (int)this.sizeXY.x / 2;
+		int screenTop = (int)this.pos.y + (int)this.sizeXY.y / 2;
+		int screenBottom = (int)this.pos.y - (int)this.sizeXY.y / 2;
+		int left = this.ToCorrectX(screenLeft);
+		int right = this.ToCorrectX(screenRight);
+		int top = this.ToCorrectY(screenTop);
+		int bottom = this.ToCorrectY(screenBottom);
+		return left + "," + top + "," + right + "," + top + "," + right + "," + bottom + "," + left + "," + bottom;
 	}
 
 	/// <summary>
@@ -92,15 +71,7 @@ public class vehicle
 	/// </summary>
 	public string toString()
 	{
-		return string.Concat(new object[]
-		{
-			this.frame,
-			",RggbLogarithmicMasterWindowA,",
-			this.index,
-			",parentObject,0,,,,yam,",
-			this.posGenerator(),
-			",other,"
-		});
+		return this.frame + ",RggbLogarithmicMasterWindowA," + this.index + ",parentObject,0,,,,yam," + this.posGenerator() + ",other,";
 	}
 
     public int index;
