@@ -175,7 +175,7 @@ public class brain : MonoBehaviour
         lightTrue = true;
         workTrue = true;
         // The first counter must exist before currentCounter is taken from counters[0].
-        newC();
+        newCounter();
         currentCounter = counters[0];
         lightD.text = "1";
         vehicleD.text = "1";
@@ -1048,7 +1048,7 @@ public class brain : MonoBehaviour
 
     #region Frame sets
     //New frame add to list
-    public void newC() 
+    public void newCounter() 
     {
         counter c = new counter(frame);
         counters.Add(c);

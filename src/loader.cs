@@ -16,11 +16,11 @@ public class loader : MonoBehaviour
 		this.myDir = buton.input + "/" + buton.nameS;
 		this.name = buton.nameS ;
         string[] files = Directory.GetFiles(this.myDir);
-        loader.count = new DirectoryInfo(this.myDir).GetFiles().Length;
-        this.firstFrameName = Directory.GetFiles(this.myDir)[0];
+        loader.count = files.Length;
+        this.firstFrameName = files[0];
         // The listing has no set order, so the first and last listed files only seed the range
         // that the scan below widens to the lowest and highest frame.
-        this.lastFrameName = Directory.GetFiles(this.myDir)[files.Length - 1];
+        this.lastFrameName = files[files.Length - 1];
 
         this.firstFrameName = this.firstFrameName.Replace(this.myDir, "");
         this.firstFrameName = this.firstFrameName.Replace(this.name, "");
@@ -44,7 +44,7 @@ public class loader : MonoBehaviour
         for (int i = 0; loader.count > i; i++)
         {
 
-            this.firstFrameName = Directory.GetFiles(this.myDir)[i];
+            this.firstFrameName = files[i];
             this.firstFrameName = this.firstFrameName.Replace(this.myDir, "");
             this.firstFrameName = this.firstFrameName.Replace(this.name, "");
             this.firstFrameName = this.firstFrameName.Replace(Path.DirectorySeparatorChar.ToString(), "");
@@ -65,7 +65,7 @@ public class loader : MonoBehaviour
         // currentFrameCount is one-based and counts steps from the first frame;
         // counters[currentFrameCount - 1] is this frame's data.
         loader.currentFrameCount = 1;
-        base.StartCoroutine(this.changeFrame(loader.frame));
+        StartCoroutine(this.changeFrame(loader.frame));
     }
 
     public UnityEngine.UI.RawImage image;
@@ -98,14 +98,13 @@ public class loader : MonoBehaviour
     /// </summary>
     public loader()
 	{
-		List<Color> list = new List<Color>();
-        list.Add(new Color32(155, 155, 155, 255));
-        list.Add(new Color32(255, 0, 0, 255));
-        list.Add(new Color32(0, 27, 255, 255));
-        list.Add(new Color32(242, 255, 0, 255));
-        list.Add(new Color32(0, 255, 54, 255));
-        list.Add(new Color32(255, 255, 255, 255));
-        this.numbers = list;
+		numbers = new List<Color>();
+        numbers.Add(new Color32(155, 155, 155, 255));
+        numbers.Add(new Color32(255, 0, 0, 255));
+        numbers.Add(new Color32(0, 27, 255, 255));
+        numbers.Add(new Color32(242, 255, 0, 255));
+        numbers.Add(new Color32(0, 255, 54, 255));
+        numbers.Add(new Color32(255, 255, 255, 255));
 	}
 
 
@@ -128,21 +127,11 @@ public class loader : MonoBehaviour
 	/// </summary>
 	private IEnumerator changeFrame(int f)
 	{
-		WWW www = new WWW(string.Concat(new object[]
-		{
-			"file:///",
-            this.myDir,
-            "/",
-            this.name,
-            "_frame",
-			f,
-			"_RGB_Master_A_L1.png"
-		}));
+		WWW www = new WWW("file:///" + this.myDir + "/" + this.name + "_frame" + f + "_RGB_Master_A_L1.png");
 		yield return www;
         UnityEngine.Object.Destroy(image.GetComponent<RawImage>().texture);
         image.GetComponent<RawImage>().texture = www.texture;
         www.Dispose();
-		yield break;
 	}
 
 	/// <summary>
@@ -156,8 +145,8 @@ public class loader : MonoBehaviour
             loader.currentFrameCount += 1;
 			loader.frame++;
 			this.destroyObjects(loader.currentFrameCount - 2);
-            base.StartCoroutine(this.changeFrame(loader.frame));
-			this.checkC();
+            StartCoroutine(this.changeFrame(loader.frame));
+			this.checkCounter();
             brain.frame++;
         }
 	}
@@ -174,7 +163,7 @@ public class loader : MonoBehaviour
             loader.currentFrameCount -= 1;
             loader.frame--;
             this.destroyObjects(loader.currentFrameCount);
-            base.StartCoroutine(this.changeFrame(loader.frame));
+            StartCoroutine(this.changeFrame(loader.frame));
             this.loadPos();
             brain.frame--;
         }
@@ -187,11 +176,11 @@ public class loader : MonoBehaviour
     /// </summary>
     public void loadPos()
     {
-        global::brain.currentCounter = this.brain.counters[loader.currentFrameCount - 1];
+        brain.currentCounter = this.brain.counters[loader.currentFrameCount - 1];
         this.get_lightIndexMax();
         this.get_vehicleIndexMax();
-        global::brain.vehicleIndex = 1;
-        global::brain.lightIndex = 1;
+        brain.vehicleIndex = 1;
+        brain.lightIndex = 1;
         this.brain.vehicleD.text = "1";
         this.brain.lightD.text = "1";
         this.brain.On_VehicleChange();
@@ -199,31 +188,31 @@ public class loader : MonoBehaviour
         while (i > 0)
         {
             // Slots equal to emptyposL are placeholders and get no box.
-            if (!global::brain.currentCounter.posLights[i - 1].Equals(global::brain.emptyposL))
+            if (!brain.currentCounter.posLights[i - 1].Equals(brain.emptyposL))
             {
-                this.brain.selectSquareImage.sizeDelta = new Vector2(global::brain.currentCounter.lights[i - 1].sizeXY.x, global::brain.currentCounter.lights[i - 1].sizeXY.y);
-                var obj = UnityEngine.Object.Instantiate<RectTransform>(this.brain.selectSquareImage);
+                this.brain.selectSquareImage.sizeDelta = new Vector2(brain.currentCounter.lights[i - 1].sizeXY.x, brain.currentCounter.lights[i - 1].sizeXY.y);
+                var box = UnityEngine.Object.Instantiate<RectTransform>(this.brain.selectSquareImage);
                 // The sprite set follows the light's own saved active value.
-                if (global::brain.currentCounter.lights[i - 1].active.Equals("activeON"))
+                if (brain.currentCounter.lights[i - 1].active.Equals("activeON"))
                 { 
-                    obj.GetComponent<Image>().sprite = this.boxs[global::brain.currentCounter.lights[i - 1].colorID];
+                    box.GetComponent<Image>().sprite = this.boxs[brain.currentCounter.lights[i - 1].colorID];
                 } else
                 {
-                    obj.GetComponent<Image>().sprite = this.boxs_a[global::brain.currentCounter.lights[i - 1].colorID];
+                    box.GetComponent<Image>().sprite = this.boxs_a[brain.currentCounter.lights[i - 1].colorID];
 
                 }
-                obj.SetParent(selection_boxs.transform);
-                obj.position = global::brain.currentCounter.posLights[i - 1];
-                obj.gameObject.SetActive(true);
-                obj.name = "L" + i.ToString();
-                var obj2 = Text.Instantiate<Text>(this.textClone);
-                obj2.GetComponent<Text>().color = this.numbers[global::brain.currentCounter.lights[i - 1].colorID];
+                box.SetParent(selection_boxs.transform);
+                box.position = brain.currentCounter.posLights[i - 1];
+                box.gameObject.SetActive(true);
+                box.name = "L" + i.ToString();
+                var number = Text.Instantiate<Text>(this.textClone);
+                number.GetComponent<Text>().color = this.numbers[brain.currentCounter.lights[i - 1].colorID];
 
-                obj2.transform.SetParent(this.number_boxs.transform);
-                obj2.rectTransform.position = this.moveNumber(global::brain.currentCounter.posLights[i - 1], this.brain.selectSquareImage.sizeDelta, false);
-                obj2.text = i.ToString();
-                obj2.gameObject.SetActive(true);
-                obj2.name = "LN" + i.ToString();
+                number.transform.SetParent(this.number_boxs.transform);
+                number.rectTransform.position = this.moveNumber(brain.currentCounter.posLights[i - 1], this.brain.selectSquareImage.sizeDelta, false);
+                number.text = i.ToString();
+                number.gameObject.SetActive(true);
+                number.name = "LN" + i.ToString();
 
             }
             i--;
@@ -231,25 +220,25 @@ public class loader : MonoBehaviour
         int j = this.brain.counters[loader.currentFrameCount - 1].vehicles.Count;
         while (j > 0)
         {
-            if (!global::brain.currentCounter.posVehicles[j - 1].Equals(global::brain.emptyposV))
+            if (!brain.currentCounter.posVehicles[j - 1].Equals(brain.emptyposV))
             {
-                this.brain.selectSquareImage.sizeDelta = new Vector2(global::brain.currentCounter.vehicles[j - 1].sizeXY.x, global::brain.currentCounter.vehicles[j - 1].sizeXY.y);
-                var obj = UnityEngine.Object.Instantiate<RectTransform>(this.brain.selectSquareImage);
-                obj.GetComponent<Image>().sprite = this.boxs[5];
-                obj.SetParent(selection_boxs.transform);
-                obj.position = global::brain.currentCounter.posVehicles[j - 1];
-                obj.gameObject.SetActive(true);
-                obj.name = "V" + j.ToString();
-                var obj3 = Text.Instantiate<Text>(this.textClone);
-                obj3.GetComponent<Text>().color = this.numbers[5];
+                this.brain.selectSquareImage.sizeDelta = new Vector2(brain.currentCounter.vehicles[j - 1].sizeXY.x, brain.currentCounter.vehicles[j - 1].sizeXY.y);
+                var box = UnityEngine.Object.Instantiate<RectTransform>(this.brain.selectSquareImage);
+                box.GetComponent<Image>().sprite = this.boxs[5];
+                box.SetParent(selection_boxs.transform);
+                box.position = brain.currentCounter.posVehicles[j - 1];
+                box.gameObject.SetActive(true);
+                box.name = "V" + j.ToString();
+                var number = Text.Instantiate<Text>(this.textClone);
+                number.GetComponent<Text>().color = this.numbers[5];
                     
                    
-                obj3.transform.SetParent(this.number_boxs.transform);
-                obj3.rectTransform.position = this.moveNumber(global::brain.currentCounter.posVehicles[j - 1], this.brain.selectSquareImage.sizeDelta, true);
-                obj3.text = j.ToString();
+                number.transform.SetParent(this.number_boxs.transform);
+                number.rectTransform.position = this.moveNumber(brain.currentCounter.posVehicles[j - 1], this.brain.selectSquareImage.sizeDelta, true);
+                number.text = j.ToString();
 
-                obj3.gameObject.SetActive(true);
-                obj3.name = "VN" + j.ToString();
+                number.gameObject.SetActive(true);
+                number.name = "VN" + j.ToString();
             }
             j--;
         }
@@ -260,16 +249,16 @@ public class loader : MonoBehaviour
     /// Moving forward onto a frame with no counter yet creates one; otherwise the saved marks are
     /// redrawn.
     /// </summary>
-    public void checkC()
+    public void checkCounter()
     {
         if (this.brain.counters.Count < loader.currentFrameCount)
         {
-            this.brain.newC();
-            global::brain.currentCounter=this.brain.counters[loader.currentFrameCount - 1];
+            this.brain.newCounter();
+            brain.currentCounter=this.brain.counters[loader.currentFrameCount - 1];
             this.get_lightIndexMax();
             this.get_vehicleIndexMax();
-            global::brain.vehicleIndex = 1;
-            global::brain.lightIndex = 1;
+            brain.vehicleIndex = 1;
+            brain.lightIndex = 1;
             this.brain.vehicleD.text = "1";
             this.brain.lightD.text = "1";
             this.brain.On_VehicleChange();
@@ -285,45 +274,45 @@ public class loader : MonoBehaviour
     /// </summary>
     public void destroyObjects(int i)
     {
-        int lc = this.brain.counters[i].lights.Count;
-        while (lc > 0)
+        int lightCount = this.brain.counters[i].lights.Count;
+        while (lightCount > 0)
         {
-            UnityEngine.Object.Destroy(this.selection_boxs.transform.Find("L"+(lc))?.gameObject);
-            UnityEngine.Object.Destroy(this.number_boxs.transform.Find("LN" + (lc))?.gameObject);
-            lc--;
+            UnityEngine.Object.Destroy(this.selection_boxs.transform.Find("L"+(lightCount))?.gameObject);
+            UnityEngine.Object.Destroy(this.number_boxs.transform.Find("LN" + (lightCount))?.gameObject);
+            lightCount--;
         }
-        int vc = this.brain.counters[i].vehicles.Count;
-        while (vc > 0)
+        int vehicleCount = this.brain.counters[i].vehicles.Count;
+        while (vehicleCount > 0)
         {
-            UnityEngine.Object.Destroy(this.selection_boxs.transform.Find("V" + (vc))?.gameObject);
-            UnityEngine.Object.Destroy(this.number_boxs.transform.Find("VN" + (vc))?.gameObject);
-            vc--;
+            UnityEngine.Object.Destroy(this.selection_boxs.transform.Find("V" + (vehicleCount))?.gameObject);
+            UnityEngine.Object.Destroy(this.number_boxs.transform.Find("VN" + (vehicleCount))?.gameObject);
+            vehicleCount--;
         }
     }
     /// <summary>
     /// Vehicle numbers go 5 pixels left or right of the box, switching side at x 432; light numbers
     /// go 10 pixels above the box top.
     /// </summary>
-    public Vector2 moveNumber( Vector2 id, Vector2 idSize, bool vehTrue)
+    public Vector2 moveNumber( Vector2 boxPos, Vector2 boxSize, bool vehTrue)
     {
         Vector2 pos = new Vector2();
         if (vehTrue)
         {
-            if (id.x >= 432)
+            if (boxPos.x >= 432)
             {
-                 pos.x = id.x - (idSize.x / 2) - 5;
+                 pos.x = boxPos.x - (boxSize.x / 2) - 5;
              
             }
             else
             {
-                pos.x = id.x + (idSize.x / 2) + 5;
+                pos.x = boxPos.x + (boxSize.x / 2) + 5;
             }
-            pos.y = id.y;
+            pos.y = boxPos.y;
         }
         else
         {
-            pos.x = id.x;
-            pos.y = id.y + (idSize.y / 2) + 10;
+            pos.x = boxPos.x;
+            pos.y = boxPos.y + (boxSize.y / 2) + 10;
         }
         return pos;
         }
@@ -340,12 +329,12 @@ public class loader : MonoBehaviour
         {
             if (!vehicles[i - 1].Equals(this.brain.emptyV))
             {
-                global::brain.vehicleIndex_Max = i+1;
+                brain.vehicleIndex_Max = i+1;
                 return;
             }
             else
             {
-                global::brain.vehicleIndex_Max = this.brain.counters[loader.currentFrameCount - 1].vehicles.Count;
+                brain.vehicleIndex_Max = this.brain.counters[loader.currentFrameCount - 1].vehicles.Count;
             }
             i--;
         }
@@ -361,13 +350,13 @@ public class loader : MonoBehaviour
         {
             if (!lights[i - 1].Equals(this.brain.emptyL))
             {
-                global::brain.lightIndex_Max = i + 1;
+                brain.lightIndex_Max = i + 1;
                 return;
                
             }
             else
             {
-                global::brain.lightIndex_Max = this.brain.counters[loader.currentFrameCount - 1].lights.Count;
+                brain.lightIndex_Max = this.brain.counters[loader.currentFrameCount - 1].lights.Count;
             }
             i--;
         }
