@@ -40,8 +40,8 @@ public class checking : MonoBehaviour{
         new Color32(0, 255, 54, 255),
         new Color32(255, 255, 255, 255)
     };
-    private Vector2 posit;
-    private Vector2 siz;
+    private Vector2 textBarPosition;
+    private Vector2 textBarSize;
     public int vehCount;
     public int ligCount;
     public List<LightAnnotation> lights;
@@ -54,12 +54,11 @@ public class checking : MonoBehaviour{
         name = main3.nameS;
         outputt = main3.txtPath;
         var images = Directory.GetFiles(myDir);
-		var dirInfo = new DirectoryInfo(myDir);
-        lastFrameName = Directory.GetFiles(myDir)[images.Length-1];
+        lastFrameName = images[images.Length-1];
         // The annotation file starts with 17 header lines, so the 18th line is the first data row,
         // and its first field is taken as the first frame number. This assumes the data rows are
         // sorted by frame.
-        var fn = File.ReadLines(outputt + ".txt").Skip(17).Take(1).First().Split(',').Select(t => t.Trim()).ToList();
+        var firstRow = File.ReadLines(outputt + ".txt").Skip(17).Take(1).First().Split(',').Select(t => t.Trim()).ToList();
         // Each file's path is stripped down to its frame number, and the highest is the last
         // frame. int.Parse below throws if anything but digits remains.
         lastFrameName = lastFrameName.Replace(myDir, ""); 
@@ -67,7 +66,7 @@ public class checking : MonoBehaviour{
         lastFrameName = lastFrameName.Replace(Path.DirectorySeparatorChar.ToString(), "");
         lastFrameName = lastFrameName.Replace("_frame", "");
         lastFrameName = lastFrameName.Replace("_RGB_Master_A_L1.png", "");
-		firstFrame = int.Parse(fn[0]);
+		firstFrame = int.Parse(firstRow[0]);
 		lastFrame = int.Parse(lastFrameName);
         foreach (var file in images){
             lastFrameName = file.Replace(myDir, "").Replace(name, "").Replace(Path.DirectorySeparatorChar.ToString(), "").Replace("_frame", "").Replace("_RGB_Master_A_L1.png", "");
@@ -81,8 +80,8 @@ public class checking : MonoBehaviour{
 
         // The panel's starting position and size are stored so restartText can undo the growth
         // made in getLV.
-        posit = new Vector2(TextBar.GetComponent<RectTransform>().position.x, TextBar.GetComponent<RectTransform>().position.y);
-        siz = new Vector2(TextBar.GetComponent<RectTransform>().sizeDelta.x, TextBar.GetComponent<RectTransform>().sizeDelta.y);
+        textBarPosition = new Vector2(TextBar.GetComponent<RectTransform>().position.x, TextBar.GetComponent<RectTransform>().position.y);
+        textBarSize = new Vector2(TextBar.GetComponent<RectTransform>().sizeDelta.x, TextBar.GetComponent<RectTransform>().sizeDelta.y);
         selectSquareImage.gameObject.SetActive(false);
         currentFrameCount = 1;
 		StartCoroutine(changeFrame(frame));
@@ -164,20 +163,20 @@ public class checking : MonoBehaviour{
     /// or above 432, and right otherwise. A light number goes half the box height plus 10 above the
     /// centre.
     /// </summary>
-    public Vector2 moveNumber(Vector2 id, Vector2 idSize, bool vehTrue){
+    public Vector2 moveNumber(Vector2 boxPos, Vector2 boxSize, bool vehTrue){
         Vector2 newVec = new Vector2();
         if (vehTrue){
-            if (id.x >= 432){
-                newVec.x = id.x - idSize.x / 2 - 5;
+            if (boxPos.x >= 432){
+                newVec.x = boxPos.x - boxSize.x / 2 - 5;
             }
             else{
-                newVec.x = id.x + idSize.x / 2 + 5;
+                newVec.x = boxPos.x + boxSize.x / 2 + 5;
             }
-            newVec.y = id.y;
+            newVec.y = boxPos.y;
         }
         else{
-            newVec.x = id.x;
-            newVec.y = id.y + idSize.y / 2 + 10;
+            newVec.x = boxPos.x;
+            newVec.y = boxPos.y + boxSize.y / 2 + 10;
         }
         return newVec;
     }
@@ -185,17 +184,17 @@ public class checking : MonoBehaviour{
     { 
         lin = 1;
         TextBar.GetComponent<Text>().text = "";
-        TextBar.GetComponent<RectTransform>().sizeDelta = siz;
-        TextBar.GetComponent<RectTransform>().position = posit;
+        TextBar.GetComponent<RectTransform>().sizeDelta = textBarSize;
+        TextBar.GetComponent<RectTransform>().position = textBarPosition;
     }
     public void getLV(int frame)
     {
         // This counter skips the same 17 header lines as in Start. Only rows reached once it has
         // fallen to zero or below are parsed. The whole file is read again on every frame change.
-        int l = 17;
+        int headerLines = 17;
         foreach (var line in File.ReadLines(outputt + ".txt"))
         {
-            if (l <= 0)
+            if (headerLines <= 0)
             {
                 var wordInLine = line.Split(',').Select(t => t.Trim()).ToList();
                 if (wordInLine[0].Equals(frame.ToString()))
@@ -204,28 +203,28 @@ public class checking : MonoBehaviour{
                     // value is the index of the vehicle it belongs to.
                     if (wordInLine[4] == "0")
                     {
-                        Tuple<Vector2, Vector2> local = getSize(wordInLine);
-                        Vector2 size = local.Item1; 
-                        Vector2 posi = local.Item2; 
-                        VehicleAnnotation vehicle = new VehicleAnnotation(int.Parse(wordInLine[2]), int.Parse(wordInLine[0]), posi, size); 
+                        Tuple<Vector2, Vector2> sizeAndPosition = getSize(wordInLine);
+                        Vector2 size = sizeAndPosition.Item1; 
+                        Vector2 position = sizeAndPosition.Item2; 
+                        VehicleAnnotation vehicle = new VehicleAnnotation(int.Parse(wordInLine[2]), int.Parse(wordInLine[0]), position, size); 
                         lin = lin + 1;
                         // From the seventh listed annotation onward, the panel is 65 units taller
                         // and moved up by half its new height. It grows only once, however many
                         // lines follow.
                         if (lin >= 8){
-                            TextBar.GetComponent<RectTransform>().sizeDelta = new Vector2(siz.x, siz.y + 65);
-                            TextBar.GetComponent<RectTransform>().position = new Vector2(posit.x, posit.y + (siz.y + 65)/2);
+                            TextBar.GetComponent<RectTransform>().sizeDelta = new Vector2(textBarSize.x, textBarSize.y + 65);
+                            TextBar.GetComponent<RectTransform>().position = new Vector2(textBarPosition.x, textBarPosition.y + (textBarSize.y + 65)/2);
                         }
                         var text = TextBar.GetComponent<Text>(); 
                         text.text = text.text + " " + vehicle.frame + ", Vehicle, " + vehicle.index + "\n";
                         selectSquareImage.GetComponent<Image>().sprite = boxs[5];
                         selectSquareImage.sizeDelta = size;
-                        RectTransform svetelko = Instantiate(selectSquareImage);
-                        svetelko.GetComponent<Image>().sprite = boxs[5];
-                        svetelko.SetParent(selection_boxs.transform);
-                        svetelko.transform.position = vehicle.pos;
-                        svetelko.gameObject.SetActive(true);
-                        svetelko.name = "V" + vehicle.index;
+                        RectTransform box = Instantiate(selectSquareImage);
+                        box.GetComponent<Image>().sprite = boxs[5];
+                        box.SetParent(selection_boxs.transform);
+                        box.transform.position = vehicle.pos;
+                        box.gameObject.SetActive(true);
+                        box.name = "V" + vehicle.index;
                         Text number = Instantiate(textClone); 
                         number.GetComponent<Text>().color = numbers[5];
                         number.transform.SetParent(number_boxs.transform); 
@@ -242,17 +241,15 @@ public class checking : MonoBehaviour{
                     }
                     else
                     {
-                        Tuple<Vector2, Vector2> local = getSize(wordInLine);
-                        // This local siz hides the field of the same name, so the panel resizing
-                        // below has to use this.siz.
-                        Vector2 siz = local.Item1;
-                        Vector2 posi = local.Item2;
-                        LightAnnotation light = new LightAnnotation(int.Parse(wordInLine[2]), int.Parse(wordInLine[0]), wordInLine[3], wordInLine[6], wordInLine[7], wordInLine[5], wordInLine[18], posi, int.Parse(wordInLine[4]), siz);
+                        Tuple<Vector2, Vector2> sizeAndPosition = getSize(wordInLine);
+                        Vector2 size = sizeAndPosition.Item1;
+                        Vector2 position = sizeAndPosition.Item2;
+                        LightAnnotation light = new LightAnnotation(int.Parse(wordInLine[2]), int.Parse(wordInLine[0]), wordInLine[3], wordInLine[6], wordInLine[7], wordInLine[5], wordInLine[18], position, int.Parse(wordInLine[4]), size);
                         lin = lin + 1;
                         if (lin >= 8)
                         {
-                            TextBar.GetComponent<RectTransform>().sizeDelta = new Vector2(this.siz.x, this.siz.y + 65);
-                            TextBar.GetComponent<RectTransform>().position = new Vector2(posit.x, posit.y + (this.siz.y + 65) / 2);
+                            TextBar.GetComponent<RectTransform>().sizeDelta = new Vector2(textBarSize.x, textBarSize.y + 65);
+                            TextBar.GetComponent<RectTransform>().position = new Vector2(textBarPosition.x, textBarPosition.y + (textBarSize.y + 65) / 2);
                         }
                         var text = TextBar.GetComponent<Text>();
                         text.text = text.text + " " + light.frame + ", Light, " + light.vehicleIndex + ", " + light.vehicleType + ", " + light.index + ", " + light.type + ", " + light.active + ", " + light.color + ", " + light.line + "\n";
@@ -260,23 +257,23 @@ public class checking : MonoBehaviour{
                         // same colorID.
                         if (light.active.Equals("activeON")){
                             selectSquareImage.GetComponent<Image>().sprite = boxs[light.colorID];
-                            selectSquareImage.sizeDelta = siz;
-                            RectTransform svetelko = Instantiate(selectSquareImage);
-                            svetelko.GetComponent<Image>().sprite = boxs[light.colorID];
-                            svetelko.SetParent(selection_boxs.transform);
-                            svetelko.transform.position = light.pos;
-                            svetelko.gameObject.SetActive(true);
-                            svetelko.name = "L" + light.index;
+                            selectSquareImage.sizeDelta = size;
+                            RectTransform box = Instantiate(selectSquareImage);
+                            box.GetComponent<Image>().sprite = boxs[light.colorID];
+                            box.SetParent(selection_boxs.transform);
+                            box.transform.position = light.pos;
+                            box.gameObject.SetActive(true);
+                            box.name = "L" + light.index;
                         }
                         else{
                             selectSquareImage.GetComponent<Image>().sprite = boxs_a[light.colorID];
-                            selectSquareImage.sizeDelta = siz;
-                            RectTransform svetelko = Instantiate(selectSquareImage);
-                            svetelko.GetComponent<Image>().sprite = boxs_a[light.colorID];
-                            svetelko.SetParent(selection_boxs.transform);
-                            svetelko.transform.position = light.pos;
-                            svetelko.gameObject.SetActive(true);
-                            svetelko.name = "L" + light.index;
+                            selectSquareImage.sizeDelta = size;
+                            RectTransform box = Instantiate(selectSquareImage);
+                            box.GetComponent<Image>().sprite = boxs_a[light.colorID];
+                            box.SetParent(selection_boxs.transform);
+                            box.transform.position = light.pos;
+                            box.gameObject.SetActive(true);
+                            box.name = "L" + light.index;
                         }
                         Text number = Instantiate(textClone);
                         number.GetComponent<Text>().color = numbers[light.colorID]; 
@@ -291,27 +288,27 @@ public class checking : MonoBehaviour{
                     }
                 }
             }
-            l--;
+            headerLines--;
         } 
     }
 
-    public Tuple<Vector2,Vector2> getSize(List<string> l){
+    public Tuple<Vector2,Vector2> getSize(List<string> fields){
         // Fields 9, 11, 10 and 14 give x1, x2, y1 and y2 of the box. Integer division rounds the
         // centre down. For example, x1=100, x2=140, y1=200, y2=260 gives size 40x60, centre
         // (120,230), and screen position (167,811) after the offsets below.
-        var x1 = int.Parse(l[9]);
-        var x2 = int.Parse(l[11]);
-        var y1 = int.Parse(l[10]);
-        var y2 = int.Parse(l[14]);
-        var sirka = x2 - x1;
-        var vyska = y2 - y1;
-        var xStred = x1 + sirka / 2;
-        var yStred = y1 + vyska / 2;
+        var x1 = int.Parse(fields[9]);
+        var x2 = int.Parse(fields[11]);
+        var y1 = int.Parse(fields[10]);
+        var y2 = int.Parse(fields[14]);
+        var width = x2 - x1;
+        var height = y2 - y1;
+        var centerX = x1 + width / 2;
+        var centerY = y1 + height / 2;
         // This flips y, because the annotation y grows downward while the UI position y grows
         // upward.
-        yStred = 1041 - yStred;
-        xStred = 47 + xStred;
-        return Tuple.Create(new Vector2(sirka, vyska), new Vector2(xStred, yStred));
+        centerY = 1041 - centerY;
+        centerX = 47 + centerX;
+        return Tuple.Create(new Vector2(width, height), new Vector2(centerX, centerY));
 
     }
     public void exit(){
