@@ -142,7 +142,7 @@ input=Input.GetComponent<Text>().text;
 output=Output.GetComponent<Text>().text;
 // The folder checked is the input folder joined with the name, e.g. input "C:/data" and name
 // "run1" give "C:/data/run1".
-string path1=input+"/"+nameS;
+string framesFolder=input+"/"+nameS;
 SlotOneKey=SlotOne.GetComponent<Text>().text;
 SlotTwoKey=SlotTwo.GetComponent<Text>().text;
 SlotThreeKey=SlotThree.GetComponent<Text>().text;
@@ -158,7 +158,7 @@ SlotElevenKey=SlotEleven.GetComponent<Text>().text;
 
 // Every condition must hold before anything is parsed or written, and check() runs last because it
 // compares the key strings just read.
-if(Directory.Exists(path1) && 
+if(Directory.Exists(framesFolder) && 
 output!="" && 
 input!="" &&
 nameS!="" &&
@@ -199,51 +199,51 @@ SceneManager.LoadScene(2);
  /// </summary>
  public bool check(){
 
-// Each xN joins the slot keys other than slot N between commas, so a key repeated in another slot
+// Each exceptN joins the slot keys other than slot N between commas, so a key repeated in another slot
 // is found with the commas round it, and a key inside a longer key name (F in F1) is not.
-string x1=","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x2=","+SlotOneKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x3=","+SlotOneKey+","+SlotTwoKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x4=","+SlotTwoKey+","+SlotOneKey+","+SlotThreeKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x5=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x6=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x7=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x8=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotFiveKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x9=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotFiveKey+","+SlotTenKey+","+SlotElevenKey+",";
-string x10=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotFiveKey+","+SlotElevenKey+",";
-string x11=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotFiveKey+",";
+string exceptOne=","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptTwo=","+SlotOneKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptThree=","+SlotOneKey+","+SlotTwoKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptFour=","+SlotTwoKey+","+SlotOneKey+","+SlotThreeKey+","+SlotFiveKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptFive=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptSix=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptSeven=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotFiveKey+","+SlotSixKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptEight=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotFiveKey+","+SlotNineKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptNine=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotFiveKey+","+SlotTenKey+","+SlotElevenKey+",";
+string exceptTen=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotFiveKey+","+SlotElevenKey+",";
+string exceptEleven=","+SlotOneKey+","+SlotTwoKey+","+SlotThreeKey+","+SlotFourKey+","+SlotSixKey+","+SlotSevenKey+","+SlotEightKey+","+SlotNineKey+","+SlotTenKey+","+SlotFiveKey+",";
 
-if (x1.IndexOf(","+SlotOneKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptOne.IndexOf(","+SlotOneKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x2.IndexOf(","+SlotTwoKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptTwo.IndexOf(","+SlotTwoKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x3.IndexOf(","+SlotThreeKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptThree.IndexOf(","+SlotThreeKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x4.IndexOf(","+SlotFourKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptFour.IndexOf(","+SlotFourKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x5.IndexOf(","+SlotFiveKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptFive.IndexOf(","+SlotFiveKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x6.IndexOf(","+SlotSixKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptSix.IndexOf(","+SlotSixKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x7.IndexOf(","+SlotSevenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptSeven.IndexOf(","+SlotSevenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x8.IndexOf(","+SlotEightKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptEight.IndexOf(","+SlotEightKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x9.IndexOf(","+SlotNineKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptNine.IndexOf(","+SlotNineKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x10.IndexOf(","+SlotTenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptTen.IndexOf(","+SlotTenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
-if (x11.IndexOf(","+SlotElevenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
+if (exceptEleven.IndexOf(","+SlotElevenKey+",", System.StringComparison.OrdinalIgnoreCase) >= 0){
    return false;
 }
 return true;

@@ -50,7 +50,7 @@ public class checking : MonoBehaviour{
 
 
 	void Start(){
-        myDir = main3.inputt + "/" + main3.nameS;
+        myDir = main3.input + "/" + main3.nameS;
         name = main3.nameS;
         outputt = main3.txtPath;
         var images = Directory.GetFiles(myDir);

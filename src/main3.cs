@@ -9,7 +9,7 @@ public class main3 : MonoBehaviour {
     public static string name1 = "";
     public GameObject Inputt, Outputt, Name, Name1;
 
-    public static string inputt = "", outputt= "", txtPath = "";
+    public static string input = "", output= "", txtPath = "";
     public InputField INPUTT, OUTPUTT;
 
 
@@ -31,14 +31,14 @@ public class main3 : MonoBehaviour {
     {
         // The file stores the last input folder on line one and the output folder on line two; a
         // file with fewer than two lines makes the indexing throw.
-        string pa = Application.dataPath + "/infoCheck.txt";
-        if (System.IO.File.Exists(pa))
+        string path = Application.dataPath + "/infoCheck.txt";
+        if (System.IO.File.Exists(path))
         {
-            string[] linesR = System.IO.File.ReadAllLines(pa);
-            inputt = linesR[0];
-            outputt = linesR[1];
-            INPUTT.text = inputt;
-            OUTPUTT.text = outputt;
+            string[] lines = System.IO.File.ReadAllLines(path);
+            input = lines[0];
+            output = lines[1];
+            INPUTT.text = input;
+            OUTPUTT.text = output;
         }
     }
 
@@ -49,16 +49,16 @@ public class main3 : MonoBehaviour {
     {
         string path = Application.dataPath + "/infoCheck.txt";
         nameS = Name.GetComponent<Text>().text;
-        inputt = Inputt.GetComponent<Text>().text;
+        input = Inputt.GetComponent<Text>().text;
         name1 = Name1.GetComponent<Text>().text;
-        outputt = Outputt.GetComponent<Text>().text;
-        txtPath = outputt + "/" + name1;
+        output = Outputt.GetComponent<Text>().text;
+        txtPath = output + "/" + name1;
         // Only moves on when the frame folder exists and all four fields are filled; the folder
         // paths are saved for the next run.
-        if (Directory.Exists(inputt + "/" + nameS) && outputt != "" && inputt != "" && nameS != "" && name1 != "")
+        if (Directory.Exists(input + "/" + nameS) && output != "" && input != "" && nameS != "" && name1 != "")
         {
 
-            System.IO.File.WriteAllText(path, inputt + "\n" + outputt + "\n");
+            System.IO.File.WriteAllText(path, input + "\n" + output + "\n");
             SceneManager.LoadScene(4);
         }
     }
