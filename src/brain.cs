@@ -41,11 +41,11 @@ public class brain : MonoBehaviour
     public vehicle emptyV;
     private Vector2 startPos;
     private Vector2 endPos;
-    private Vector2 centar;
+    private Vector2 dragCenter;
     //the initial coordinate of the frame, it is temporarily saved for the case that the coordinate is outside the allowed coordinates.
     private Vector2 originalStart;
     //Variables for validation
-    private Vector2 emty;
+    private Vector2 emptyShiftPos;
     //Variables for validation
     public static Vector2 emptyposL;
     //Variables for validation
@@ -159,7 +159,7 @@ public class brain : MonoBehaviour
         activeDIndex = activeD.value;
         colorDIndex = colorD.value;
         frame = loader.frame;
-        emty = new Vector2(2000f, 2000f);
+        emptyShiftPos = new Vector2(2000f, 2000f);
         // Placeholder light and vehicle used for unused or deleted slots. Equality checks against
         // them throughout the class mark an empty slot, and their 2000 px positions lie outside
         // the frame.
@@ -433,25 +433,25 @@ public class brain : MonoBehaviour
     /// on its left when the centre x is 432 or more, otherwise on its right. Light labels sit 10 px
     /// above the box's top edge.
     /// </summary>
-    public Vector2 putNumber(Vector2 id, Vector2 idSize)
+    public Vector2 putNumber(Vector2 boxPos, Vector2 boxSize)
     {
         Vector2 number = new Vector2();
         if (!lightTrue)
         {
-            if(id.x >= 432f)
+            if(boxPos.x >= 432f)
             {
-                number.x = id.x - idSize.x / 2f - 5f;
+                number.x = boxPos.x - boxSize.x / 2f - 5f;
             }
             else
             {
-                number.x = id.x + idSize.x / 2f + 5f;
+                number.x = boxPos.x + boxSize.x / 2f + 5f;
             }
-            number.y = id.y;
+            number.y = boxPos.y;
         }
         else
         {
-            number.x = id.x;
-            number.y = id.y + idSize.y / 2f + 10f;
+            number.x = boxPos.x;
+            number.y = boxPos.y + boxSize.y / 2f + 10f;
         }
         return number;
     }
@@ -460,32 +460,32 @@ public class brain : MonoBehaviour
     /// lightTrue. The carry-over and resize code uses it while lightTrue may point at the other
     /// kind.
     /// </summary>
-    public Vector2 moveNumber(Vector2 id, Vector2 idSize, Boolean vehTrue)
+    public Vector2 moveNumber(Vector2 boxPos, Vector2 boxSize, Boolean vehTrue)
     {
         Vector2 number = new Vector2();
         if (vehTrue)
         {
-            if (id.x >= 432f)
+            if (boxPos.x >= 432f)
             {
-                number.x = id.x - idSize.x / 2f - 5f;
+                number.x = boxPos.x - boxSize.x / 2f - 5f;
             }
             else
             {
-                number.x = id.x + idSize.x / 2f + 5f;
+                number.x = boxPos.x + boxSize.x / 2f + 5f;
             }
-            number.y = id.y;
+            number.y = boxPos.y;
         }
         else
         {
-            number.x = id.x;
-            number.y = id.y + idSize.y / 2f + 10f;
+            number.x = boxPos.x;
+            number.y = boxPos.y + boxSize.y / 2f + 10f;
         }
         return number;
     }
     void Update()
     {
         // A right click inside the frame sets this vehicle's anchor for the current frame.
-        // shiftPos is padded with the off-screen emty value up to vehicleIndex, like the box
+        // shiftPos is padded with the off-screen emptyShiftPos value up to vehicleIndex, like the box
         // lists, and the vehicle is then carried over from the previous frame.
         if (Input.GetMouseButtonUp(1))
         {
@@ -521,7 +521,7 @@ public class brain : MonoBehaviour
                         }
                         else
                         {
-                            currentCounter.shiftPos.Add(emty);
+                            currentCounter.shiftPos.Add(emptyShiftPos);
                         }
                     }
                 }
@@ -529,7 +529,7 @@ public class brain : MonoBehaviour
         }
         //EXIT - Save program
         if (Input.GetKey(KeyCode.Escape)) {
-            Quiter();
+            SaveAndExit();
         }
 
         #region Left Mouse Click Down
@@ -610,7 +610,7 @@ public class brain : MonoBehaviour
                     // name, so the names must stay unique.
                     RectTransform tempBoxs = Instantiate(selectSquareImage);
                     tempBoxs.SetParent(selection_boxs.transform);
-                    tempBoxs.position = centar;
+                    tempBoxs.position = dragCenter;
                     tempBoxs.gameObject.SetActive(true);
                     tempBoxs.name = "L" + lightIndex.ToString();
                     #region NUMBERS
@@ -619,7 +619,7 @@ public class brain : MonoBehaviour
                     textClone.GetComponent<Text>().color = numbers[boxcolor];
                     Text tempText = Instantiate(textClone);
                     tempText.transform.SetParent(number_boxs.transform);
-                    tempText.rectTransform.position = putNumber(centar, selectSquareImage.sizeDelta);
+                    tempText.rectTransform.position = putNumber(dragCenter, selectSquareImage.sizeDelta);
                     tempText.text = (lightIndex).ToString();
                     tempText.gameObject.SetActive(true);
                     tempText.name = "LN" + lightIndex.ToString();
@@ -627,15 +627,15 @@ public class brain : MonoBehaviour
                     // Each tag is stored as text taken from the lists at the current indices.
                     // On_LightChange maps it back with IndexOf, so the list wording must not
                     // change between saving and reading.
-                    light l = new light(lightIndex, frame, lightType[lightTypeDIndex], active[activeDIndex], color[colorDIndex], vehicleType[vehicleTypeDIndex], line[lineDIndex], centar, vehicleIndex, selectSquareImage.sizeDelta, boxcolor);
-                    putLight(l, centar);
+                    light l = new light(lightIndex, frame, lightType[lightTypeDIndex], active[activeDIndex], color[colorDIndex], vehicleType[vehicleTypeDIndex], line[lineDIndex], dragCenter, vehicleIndex, selectSquareImage.sizeDelta, boxcolor);
+                    putLight(l, dragCenter);
                 }
                 // VEHICLE
                 else if (!lightTrue && !selection_boxs.transform.Find("V" + vehicleIndex)) {
                     image.GetComponent<Image>().sprite = boxs[5];
                     RectTransform tempBoxs = Instantiate(selectSquareImage);
                     tempBoxs.SetParent(selection_boxs.transform);
-                    tempBoxs.position = centar;
+                    tempBoxs.position = dragCenter;
                     tempBoxs.gameObject.SetActive(true);
                     tempBoxs.name = "V" + vehicleIndex.ToString();
 
@@ -643,13 +643,13 @@ public class brain : MonoBehaviour
                     textClone.GetComponent<Text>().color = numbers[5];
                     Text tempText = Instantiate(textClone);
                     tempText.transform.SetParent(number_boxs.transform);
-                    tempText.rectTransform.position = putNumber(centar, selectSquareImage.sizeDelta);
+                    tempText.rectTransform.position = putNumber(dragCenter, selectSquareImage.sizeDelta);
                     tempText.text = (vehicleIndex).ToString();
                     tempText.gameObject.SetActive(true);
                     tempText.name = "VN" + vehicleIndex.ToString();
                     #endregion
-                    vehicle v = new vehicle(vehicleIndex, frame, centar, selectSquareImage.sizeDelta);
-                    putVehicle(v, centar);
+                    vehicle v = new vehicle(vehicleIndex, frame, dragCenter, selectSquareImage.sizeDelta);
+                    putVehicle(v, dragCenter);
                     
                 }
             }
@@ -672,18 +672,18 @@ public class brain : MonoBehaviour
                 }
                 endPos = Input.mousePosition;
                 if(startPos.x < endPos.x) {
-                    centar.x = startPos.x + (endPos.x - startPos.x)/2;
+                    dragCenter.x = startPos.x + (endPos.x - startPos.x)/2;
                 } else {
-                    centar.x = endPos.x + (startPos.x - endPos.x) / 2;
+                    dragCenter.x = endPos.x + (startPos.x - endPos.x) / 2;
                 }                
                 if (startPos.y < endPos.y) {
-                    centar.y = startPos.y + (endPos.y - startPos.y) / 2;
+                    dragCenter.y = startPos.y + (endPos.y - startPos.y) / 2;
                 } else {
-                    centar.y = endPos.y + (startPos.y - endPos.y) / 2;
+                    dragCenter.y = endPos.y + (startPos.y - endPos.y) / 2;
                 }
                 float absX = Mathf.Abs(startPos.x - endPos.x);
                 float absY = Mathf.Abs(startPos.y - endPos.y);
-                selectSquareImage.position = centar;
+                selectSquareImage.position = dragCenter;
                 selectSquareImage.sizeDelta = new Vector2(absX, absY);
             }
             else if (lightTrue == true && !selection_boxs.transform.Find("L" + lightIndex) && selection_boxs.transform.Find("V" + vehicleIndex))
@@ -697,23 +697,23 @@ public class brain : MonoBehaviour
                 endPos = Input.mousePosition;
                 if (startPos.x < endPos.x)
                 {
-                    centar.x = startPos.x + (endPos.x - startPos.x) / 2;
+                    dragCenter.x = startPos.x + (endPos.x - startPos.x) / 2;
                 }
                 else
                 {
-                    centar.x = endPos.x + (startPos.x - endPos.x) / 2;
+                    dragCenter.x = endPos.x + (startPos.x - endPos.x) / 2;
                 }
                 if (startPos.y < endPos.y)
                 {
-                    centar.y = startPos.y + (endPos.y - startPos.y) / 2;
+                    dragCenter.y = startPos.y + (endPos.y - startPos.y) / 2;
                 }
                 else
                 {
-                    centar.y = endPos.y + (startPos.y - endPos.y) / 2;
+                    dragCenter.y = endPos.y + (startPos.y - endPos.y) / 2;
                 }
                 float absX = Mathf.Abs(startPos.x - endPos.x);
                 float absY = Mathf.Abs(startPos.y - endPos.y);
-                selectSquareImage.position = centar;
+                selectSquareImage.position = dragCenter;
                 selectSquareImage.sizeDelta = new Vector2(absX, absY);
             }
         }
@@ -1055,8 +1055,7 @@ public class brain : MonoBehaviour
     }
     public System.Tuple<Vector2, Vector2> moveInFrame(Vector2 nowXY, Vector2 size) 
     {
-        Vector2 newSize = new Vector2();
-        newSize = size;
+        Vector2 newSize = size;
         // The edges are truncated to int, so clamped sizes and centres lose their fractions.
         int lX = (int)(nowXY.x - size.x / 2);
         int rX = (int)(nowXY.x + size.x / 2);
@@ -1104,31 +1103,31 @@ public class brain : MonoBehaviour
     public void moveBoxs()
     {
         int i = vehicleIndex - 1;
-        int X = 0;
-        int Y = 0;
+        int shiftX = 0;
+        int shiftY = 0;
         // The previous frame's counter is read as counters[loader.currentFrameCount - 2], so
         // counters must hold one entry per loaded frame, in load order.
         if (loader.frame != loader.firstFrame) 
         {
             if(counters[(loader.currentFrameCount - 2)].vehicles.Count >= (vehicleIndex) && counters[(loader.currentFrameCount - 2)].shiftPos.Count >= vehicleIndex)
             {
-                if (!counters[(loader.currentFrameCount - 2)].shiftPos[i].Equals(emty) && !counters[(loader.currentFrameCount - 2)].vehicles[i].Equals(emptyV))
+                if (!counters[(loader.currentFrameCount - 2)].shiftPos[i].Equals(emptyShiftPos) && !counters[(loader.currentFrameCount - 2)].vehicles[i].Equals(emptyV))
                 {
                     // Shift is the current anchor minus the previous anchor for the same vehicle.
                     // For example, a previous anchor of (500, 600) and a current one of (520, 590)
-                    // give X = 20 and Y = -10, and every box of that vehicle moves by that amount.
-                    X = (int)(currentCounter.shiftPos[i].x - counters[(loader.currentFrameCount - 2)].shiftPos[i].x);
-                    Y = (int)(currentCounter.shiftPos[i].y - counters[(loader.currentFrameCount - 2)].shiftPos[i].y);
+                    // give shiftX = 20 and shiftY = -10, and every box of that vehicle moves by that amount.
+                    shiftX = (int)(currentCounter.shiftPos[i].x - counters[(loader.currentFrameCount - 2)].shiftPos[i].x);
+                    shiftY = (int)(currentCounter.shiftPos[i].y - counters[(loader.currentFrameCount - 2)].shiftPos[i].y);
                     
                     Vector2 position = counters[(loader.currentFrameCount - 2)].posVehicles[i];
-                    position.x = position.x + X;
-                    position.y = position.y + Y;
+                    position.x = position.x + shiftX;
+                    position.y = position.y + shiftY;
 
                     // Clamps the shifted box to the image area. If too little of it remains, the
                     // result is the sentinel pair (emptyposL, emptyposV), which is tested below.
-                    System.Tuple<Vector2, Vector2> test = moveInFrame(position, new Vector2(counters[(loader.currentFrameCount - 2)].vehicles[(vehicleIndex - 1)].sizeXY.x, counters[(loader.currentFrameCount - 2)].vehicles[(vehicleIndex - 1)].sizeXY.y));
-                    selectSquareImage.sizeDelta = test.Item2;
-                    position = test.Item1;
+                    System.Tuple<Vector2, Vector2> moved = moveInFrame(position, new Vector2(counters[(loader.currentFrameCount - 2)].vehicles[(vehicleIndex - 1)].sizeXY.x, counters[(loader.currentFrameCount - 2)].vehicles[(vehicleIndex - 1)].sizeXY.y));
+                    selectSquareImage.sizeDelta = moved.Item2;
+                    position = moved.Item1;
 
                     // Compares against the sentinel pair that moveInFrame returns when the box
                     // would be 3 px or smaller after clamping.
@@ -1186,12 +1185,12 @@ public class brain : MonoBehaviour
                             if (counters[(loader.currentFrameCount - 2)].lights[(a - 1)].vehicleIndex == (i + 1))
                             {
                                 Vector2 lPos = counters[(loader.currentFrameCount - 2)].posLights[(a - 1)];
-                                lPos.x = lPos.x + X;
-                                lPos.y = lPos.y + Y;
+                                lPos.x = lPos.x + shiftX;
+                                lPos.y = lPos.y + shiftY;
 
-                                test = moveInFrame(lPos, new Vector2(counters[(loader.currentFrameCount - 2)].lights[(a - 1)].sizeXY.x, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].sizeXY.y));
-                                selectSquareImage.sizeDelta = test.Item2;
-                                lPos = test.Item1;
+                                moved = moveInFrame(lPos, new Vector2(counters[(loader.currentFrameCount - 2)].lights[(a - 1)].sizeXY.x, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].sizeXY.y));
+                                selectSquareImage.sizeDelta = moved.Item2;
+                                lPos = moved.Item1;
 
                                 // lightIndex is pointed at the light being copied, so the
                                 // selection state follows moveLight's placement.
@@ -1221,8 +1220,8 @@ public class brain : MonoBehaviour
                                     ltempText.gameObject.SetActive(true);
                                     ltempText.name = "LN" + a.ToString();
                                     #endregion
-                                    light nl = new light(a, frame, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].type, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].active, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].color, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].vehicleType, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].line, lPos, (i + 1), selectSquareImage.sizeDelta, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].colorID);
-                                    moveLight(nl, lPos);
+                                    light movedLight = new light(a, frame, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].type, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].active, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].color, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].vehicleType, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].line, lPos, (i + 1), selectSquareImage.sizeDelta, counters[(loader.currentFrameCount - 2)].lights[(a - 1)].colorID);
+                                    moveLight(movedLight, lPos);
                                 }
                                 else
                                 {
@@ -1244,7 +1243,7 @@ public class brain : MonoBehaviour
     /// Writes all annotations to the first free file named name(0).txt, name(1).txt and so on in
     /// outputFolder, so earlier files are never overwritten. It then returns to scene 0.
     /// </summary>
-    public void Quiter() 
+    public void SaveAndExit() 
     {
         int txtCount = 0;
         string fullPath;
@@ -1273,14 +1272,14 @@ public class brain : MonoBehaviour
         activeD.AddOptions(active);
         colorD.ClearOptions();
 
-        List<Dropdown.OptionData> flagization = new List<Dropdown.OptionData>();
+        List<Dropdown.OptionData> colorOptions = new List<Dropdown.OptionData>();
         int i = 0;
-        foreach (UnityEngine.Sprite f in flags) {
-            Dropdown.OptionData od = new Dropdown.OptionData(color[i], f);
-            flagization.Add(od);
+        foreach (UnityEngine.Sprite flag in flags) {
+            Dropdown.OptionData option = new Dropdown.OptionData(color[i], flag);
+            colorOptions.Add(option);
             i++;
         }
-        colorD.AddOptions(flagization);
+        colorD.AddOptions(colorOptions);
 
     }
     #endregion
@@ -1566,57 +1565,51 @@ public class brain : MonoBehaviour
     #region DropDownLists
     //Drop down lists materials
     public brain() {
-        List<string> l = new List<string>();
-        l.Add("unknown");
-        l.Add("-2");
-        l.Add("-1");
-        l.Add("0");
-        l.Add("1");
-        l.Add("2");
-        line = l;
-        List<string> v = new List<string>();
-        v.Add("policeCar");
-        v.Add("policeVan");
-        v.Add("fireTruck");
-        v.Add("ambulanceVan");
-        v.Add("ambulanceTruck");
-        v.Add("motorcycle");
-        v.Add("constructionWorkVehicle");
-        v.Add("otherVehicle");
-        v.Add("generalObject");
-        vehicleType = v;
-        List<string> t = new List<string>();
-        t.Add("other");
-        t.Add("singleLamps");
-        t.Add("pairwiseLamps");
-        t.Add("complexLamps");
-        t.Add("signalDisks");
-        t.Add("signalBoards");
-        t.Add("nondescript");
-        lightType = t;
-        List<string> a = new List<string>();
-        a.Add("activeON");
-        a.Add("activeOFF");
-        a.Add("inactive");
-        active = a;
-        List<string> c = new List<string>();
-        c.Add("other");
-        c.Add("red");
-        c.Add("blue");
-        c.Add("amber");
-        c.Add("green");
-        c.Add("white");
-        color = c;
+        line = new List<string>();
+        line.Add("unknown");
+        line.Add("-2");
+        line.Add("-1");
+        line.Add("0");
+        line.Add("1");
+        line.Add("2");
+        vehicleType = new List<string>();
+        vehicleType.Add("policeCar");
+        vehicleType.Add("policeVan");
+        vehicleType.Add("fireTruck");
+        vehicleType.Add("ambulanceVan");
+        vehicleType.Add("ambulanceTruck");
+        vehicleType.Add("motorcycle");
+        vehicleType.Add("constructionWorkVehicle");
+        vehicleType.Add("otherVehicle");
+        vehicleType.Add("generalObject");
+        lightType = new List<string>();
+        lightType.Add("other");
+        lightType.Add("singleLamps");
+        lightType.Add("pairwiseLamps");
+        lightType.Add("complexLamps");
+        lightType.Add("signalDisks");
+        lightType.Add("signalBoards");
+        lightType.Add("nondescript");
+        active = new List<string>();
+        active.Add("activeON");
+        active.Add("activeOFF");
+        active.Add("inactive");
+        color = new List<string>();
+        color.Add("other");
+        color.Add("red");
+        color.Add("blue");
+        color.Add("amber");
+        color.Add("green");
+        color.Add("white");
         // Label colours by colour ID, in the same order as color and boxs. Index 5 (white) is also
         // used for every vehicle.
-        List<Color> C = new List<Color>();
-        C.Add(new Color32(0, 0, 0, 255));
-        C.Add(new Color32(255, 0, 0, 255));
-        C.Add(new Color32(0, 27, 255, 255));
-        C.Add(new Color32(242, 255, 0, 255));
-        C.Add(new Color32(0, 255, 54, 255));
-        C.Add(new Color32(255, 255, 255, 255));
-        numbers = C;
+        numbers = new List<Color>();
+        numbers.Add(new Color32(0, 0, 0, 255));
+        numbers.Add(new Color32(255, 0, 0, 255));
+        numbers.Add(new Color32(0, 27, 255, 255));
+        numbers.Add(new Color32(242, 255, 0, 255));
+        numbers.Add(new Color32(0, 255, 54, 255));
+        numbers.Add(new Color32(255, 255, 255, 255));
         counters = new List<counter>();
     }
     #endregion
