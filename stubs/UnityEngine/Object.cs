@@ -64,7 +64,7 @@ namespace UnityEngine
                 clone.gameObject = copy;
                 if (clone is Transform transform)
                 {
-                    transform.parentT = null;
+                    transform.parentTransform = null;
                     transform.children = new List<Transform>();
                     copy.transform = transform;
                 }
@@ -113,7 +113,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return activeSelf && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy); }
+            get { return activeSelf && (transform.parentTransform == null || transform.parentTransform.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
@@ -175,7 +175,7 @@ namespace UnityEngine
     /// </summary>
     public class Transform : Component
     {
-        internal Transform parentT;
+        internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
 
         public Vector2 position { get; set; }
@@ -192,8 +192,8 @@ namespace UnityEngine
 
         public void SetParent(Transform parent)
         {
-            parentT?.children.Remove(this);
-            parentT = parent;
+            parentTransform?.children.Remove(this);
+            parentTransform = parent;
             parent?.children.Add(this);
         }
 

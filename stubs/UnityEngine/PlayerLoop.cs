@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static GameObject[] GetRootGameObjects()
         {
-            return objects.Where(o => o.transform.parentT == null).ToArray();
+            return objects.Where(o => o.transform.parentTransform == null).ToArray();
         }
 
         /// <summary>
